@@ -1,0 +1,14 @@
+namespace BCAAdapter
+{
+    /// <summary>
+    /// INVALID_TYPE is -1, so zero already means software.
+    /// </summary>
+    public enum DeviceType
+    {
+        INVALID_TYPE = -1,
+        SW_TYPE = 0,
+        HW_TYPE = 1
+    };
+
+    
+}

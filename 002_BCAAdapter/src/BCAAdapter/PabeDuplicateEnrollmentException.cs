@@ -1,0 +1,13 @@
+namespace BCAAdapter
+{
+    public class PabeDuplicateEnrollmentException : PabeWrapperException
+    {
+        public FaceTemplate Template
+        {
+            get => this.m_template;
+            internal set => this.m_template = value;
+        }
+
+        private FaceTemplate m_template;
+    }
+}

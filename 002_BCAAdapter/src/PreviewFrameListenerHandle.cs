@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+internal partial class PreviewFrameListenerHandle : IDisposable
+{
+	unsafe public PreviewFrameListenerHandle(BCAAdapter.PreviewFrameListener* ptr)
+	{
+		this.m_ptr = ptr;
+	}
+	
+	unsafe public BCAAdapter.PreviewFrameListener* Get()
+	{
+		return this.m_ptr;
+	}
+
+	unsafe public void Reset()
+	{
+		Reset(0L);
+	}
+
+	[HandleProcessCorruptedStateExceptions]
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			this.OnDispose();
+		}
+		else
+		{
+			this.OnFinalize();
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	unsafe private BCAAdapter.PreviewFrameListener* m_ptr;
+}

@@ -1,0 +1,43 @@
+using BCAAdapter;
+using ZenleRen.YAP.Service.Common;
+using ZenleRen.YAP.Service.ServiceTargets;
+using ZenleRen.YAP.Service.RPC;
+
+namespace ZenleRen.YAP.Service.ServiceCallbacks
+{
+    /// <summary>
+    /// Implements the stop preview callback.
+    /// </summary>
+    internal class StopPreviewCallback : AbstractCallback
+    {
+        private static ServiceLogger logger = new ServiceLogger();
+
+        public StopPreviewCallback(AbstractTarget target) : base(target)
+        {
+        }
+
+        /// <summary>
+        /// Handles the stop preview error feedback
+        /// </summary>
+        /// <param name="parameter">The error that caused the preview to stop</param>
+        public override void Error(object parameter)
+        {
+            // A null parameter throws before any message lookup.
+            Assert.ThrowExceptionIfNull(parameter, "parameter", "StopPreviewCallback::Error: parameter cannot be null");
+           
+            // Logged only; the client receives no feedback from this callback.
+            string message = ErrorHelper.GetMessageByException(parameter);
+
+            logger.Info("Sending ERROR feedback: " + message);
+        }
+
+        /// <summary>
+        /// The method is called whenever the native component wants to update the preview frame.
+        /// Not used now.
+        /// </summary>
+        /// <param name="frameObj">BCA's representation of a captured frame</param>
+        public override void Invoke(object frameObj)
+        { 
+        }
+    }
+}

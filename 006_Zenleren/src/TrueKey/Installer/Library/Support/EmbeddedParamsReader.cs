@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Diagnostics;
 using Zenleren.TrueKey.Installer.Library.Support;
+using TrueKey.YAP.Storage.WinRegistry;
 
 namespace Zenleren.TrueKey.Installer.Library.Support
 {

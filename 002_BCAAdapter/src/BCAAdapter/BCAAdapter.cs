@@ -62,6 +62,8 @@ namespace BCAAdapter
     {
         DEVID_TOTP = 1,
         DEVID_SIGNED_CHALLENGE = 2,
+        DIT_WITHOUT_CHALLENGE = DEVID_TOTP,
+        DIT_WITH_CHALLENGE = DEVID_SIGNED_CHALLENGE,
     };
 
     public enum PeripheralMediaType
@@ -121,6 +123,10 @@ namespace BCAAdapter
         AUTH_REQUIRED_AT_MEDIUM_CONFIDENCE = 0x02, 	/// < authentication required for medium confidence ( less than 0.1% false acceptance rate)    
         AUTH_REQUIRED_AT_HIGH_CONFIDENCE = 0x03, 	/// < authentication required for high(default) confidence ( less than 0.01% false acceptance rate)    
         AUTH_NOT_ALLOWED = 0x4, 					/// < no authentication allowed.    
+        AUTH_STATE_MED_LOW_CONFIDENCE = 0x5,
+        AUTH_STATE_MED_HIGH_CONFIDENCE = 0x6,
+        AUTH_STATE_HIGH_CONFIDENCE = 0x7,
+        AUTHENTICATION_INVALID = AUTH_STATE_INVALID,
     };
 
     //TRUST VALUES
@@ -338,6 +344,7 @@ namespace BCAAdapter
         POLICY_AUTH_EXPIRATION_TIME = (uint)BCA_POLICY_GROUP.BCA_POLICY_GROUP_AUTH_EXPIRATION | (uint) AUTH_EXPIRATION_POLICY.AUTH_EXPIRATION_POLICY_TIME,
         /// < PERIPHERAL Device Context    
         POLICY_PERIPHERAL_CONTEXT_DEVICE = (uint)BCA_POLICY_GROUP.BCA_POLICY_GROUP_PERIPHERAL_CONTEXT | (uint) PERIPHERAL_CONTEXT_POLICY.PERIPHERAL_CONTEXT_POLICY_DEVICE,	   
+        BCA_POLICY_PERIPHERAL_CONTEXT_DEVICE = POLICY_PERIPHERAL_CONTEXT_DEVICE,
     };
 
     public enum BCA_POLICY_EXPIRY_TIME
@@ -370,6 +377,7 @@ namespace BCAAdapter
         BCA_POLICY_STATE_DEVICE_LIKELY_WITH_PERSON = 0x00000080,
         /// The device is likely with the user                    
         BCA_POLICY_STATE_DEVICE_NOT_REGISTERED = 0x00000100,
+        BCA_POLICY_STATE_SATISFIED = 0x00000200,
         /// The device is not registered                                                
         BCA_POLICY_STATE_ACTION_REQUIRED = 0x80000000,
         /// Action required This flag should be applied along with other policy state.     

@@ -2,7 +2,7 @@ using System;
 
 namespace BCAAdapter
 {
-    public class BCAPolicy : IDisposable
+    public partial class BCAPolicy : IDisposable
     {
         // Fields
         // Managed handles

@@ -7,7 +7,9 @@ namespace BCAAdapter
     {
         INVALID_TYPE = -1,
         SW_TYPE = 0,
-        HW_TYPE = 1
+        HW_TYPE = 1,
+        DEVICE_TYPE_SOFTWARE = SW_TYPE,
+        DEVICE_TYPE_AUTO = HW_TYPE
     };
 
     

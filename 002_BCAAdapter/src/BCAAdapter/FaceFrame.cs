@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 
 namespace BCAAdapter
 {
-    public class FaceFrame
+    public partial class FaceFrame
     {
         internal FaceFrame()
         {

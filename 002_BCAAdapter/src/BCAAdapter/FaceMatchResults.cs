@@ -6,7 +6,7 @@ using msclr.interop;
 
 namespace BCAAdapter
 {
-    public class FaceMatchResults
+    public partial class FaceMatchResults
     {
         public FaceTemplate Template
         {

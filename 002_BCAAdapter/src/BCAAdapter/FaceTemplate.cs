@@ -2,7 +2,7 @@ using System;
 
 namespace BCAAdapter
 {
-    public class FaceTemplate : IDisposable
+    public partial class FaceTemplate : IDisposable
     {
         private readonly FaceTemplateHandle m_template;
         private FaceFrame m_faceFrame;

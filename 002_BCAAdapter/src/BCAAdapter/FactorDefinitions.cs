@@ -20,6 +20,7 @@ namespace BCAAdapter
         FACTOR_ID_UAS_PROXIMITY = 10,   /// < Proximity    
         FACTOR_ID_UAS_ON_PERSON = 11,   /// < On Person    
         FACTOR_ID_UAS_DEVICE_UNLOCK = 12,   //< < Device lock    
+        FACTOR_ID_EMAIL_BASED = 13,
 
     } ;
 
@@ -34,6 +35,7 @@ namespace BCAAdapter
         Color = 0,
         /// < IMAGE FRAME TYPE - Animation - A special application also constructs a color preview frame with the IR frame.    
         Animation = 1,
+        NORMAL_PREVIEW = Color,
     }
     
     /// <summary>
@@ -45,6 +47,9 @@ namespace BCAAdapter
         Raw = 0,             
         /// JPEG format, treat data as a JPEG stream       
         Jpeg = 1,
+        Bitmap = Raw,
+        ENCODING_BMP = Raw,
+        ENCODING_JPG = Jpeg,
     }
 
     /// <summary>
@@ -55,6 +60,10 @@ namespace BCAAdapter
         FACE_CONFIDENCE_DEFAULT = 0,
         FACE_CONFIDENCE_HIGH = 1,
         FACE_CONFIDENCE_MAX = 1,
+        FC_DEFAULT = FACE_CONFIDENCE_DEFAULT,
+        HIGH = FACE_CONFIDENCE_HIGH,
+        HIGH_CONFIDENCE = FACE_CONFIDENCE_HIGH,
+        CONFIDENCE_LOW = -1,
     }
 
     public enum FacePolicyType
@@ -74,7 +83,17 @@ namespace BCAAdapter
         FACE_QUALITY_LOW_LIGHT = 3,
         FACE_QUALITY_NOT_FRONTAL = 4,
         FACE_QUALITY_LOW_SNR = 5,
-        FACE_QUALITY_EYES_OBSCURED = 6
+        FACE_QUALITY_EYES_OBSCURED = 6,
+        FACE_QUALITY_UNKNOWN = 7,
+        FACE_QUALITY_FAKE_FACE = 8,
+        FACE_QUALITY_MULTIPLE_FACES = 9,
+        FACE_QUALITY_BLURRY = FACE_QUALITY_LOW_SNR,
+        FACE_QUALITY_LOW_FACE_LIGHT = FACE_QUALITY_LOW_LIGHT,
+        FACE_Q_TOO_SMALL = FACE_QUALITY_DISTANT,
+        FACE_Q_LOW_VARIANCE = FACE_QUALITY_LOW_SNR,
+        FACE_Q_BAD_POSE = FACE_QUALITY_NOT_FRONTAL,
+        FACE_Q_BAD_QUALITY = FACE_QUALITY_NOT_FOUND,
+        FACE_Q_BAD_LIGHT = FACE_QUALITY_LOW_LIGHT
     }
 
     public enum FaceLivenessType
@@ -93,7 +112,12 @@ namespace BCAAdapter
         Blue = 2,
         Yellow = 3,
         Red = 4,
-        Orange = 5
+        Orange = 5,
+        GRAY = 6,
+        GREEN = Green,
+        BLUE = Blue,
+        Grey = GRAY,
+        e_Green = Green
     }
 
     /// <summary>

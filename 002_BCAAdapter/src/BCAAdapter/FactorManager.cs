@@ -2,7 +2,7 @@ using System;
 
 namespace BCAAdapter
 {
-    public class FactorManager : IDisposable
+    public partial class FactorManager : IDisposable
     {
         // fields
         // Managed handles

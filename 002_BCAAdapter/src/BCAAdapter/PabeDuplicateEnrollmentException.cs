@@ -1,6 +1,6 @@
 namespace BCAAdapter
 {
-    public class PabeDuplicateEnrollmentException : PabeWrapperException
+    public partial class PabeDuplicateEnrollmentException : PabeWrapperException
     {
         public FaceTemplate Template
         {

@@ -2,7 +2,7 @@ using System;
 
 namespace BCAAdapter
 {
-    public class PeripheralProvider : IFactorProvider, IDisposable
+    public partial class PeripheralProvider : IFactorProvider, IDisposable
     {
         // fields
 

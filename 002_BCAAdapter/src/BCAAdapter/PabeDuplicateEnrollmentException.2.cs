@@ -1,0 +1,10 @@
+namespace BCAAdapter
+{
+    public partial class PabeDuplicateEnrollmentException
+    {
+        internal PabeDuplicateEnrollmentException(uint error, string message, FaceTemplate template) : base(error, message)
+        {
+            Template = template;
+        }
+    }
+}

@@ -1,6 +1,5 @@
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.Core;
-using ZenleRen.YAP.Service.Misc;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -257,7 +256,7 @@ namespace ZenleRen.YAP.Service
                 {
                     _bcaLib = new BCALib(); 
                 }
-                init = _bcaLib.Init(this.ServiceHandle, out reason);
+                init = _bcaLib.Init(this.ServiceHandle, ref reason);
             }
             catch (Exception e)
             {               

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BCAAdapter;
 using ZenleRen.YAP.Service.Common.SignPacket;
+using DeviceInfo = ZenleRen.YAP.Service.Common.SignPacket.DeviceInfo;
 using ZenleRen.YAP.Service.ServiceCommands;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.Common.RemoteOperations;

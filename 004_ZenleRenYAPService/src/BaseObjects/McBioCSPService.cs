@@ -6,7 +6,6 @@ using ZenleRen.MCSP;
 using System.Linq;
 using System.Globalization;
 using ZenleRen.YAP.Service.Common;
-using ZenleRen.YAP.Service.BCA;
 using Caltaro.Yap.Service.Data.DTO;
 using System.Threading;
 using ZenleRen.YAP.Service.MixPanel;
@@ -16,9 +15,11 @@ using ZenleRen.YAP.Service.Data;
 using System.Diagnostics;
 using ZenleRen.YAP.Service.CSP;
 using Newtonsoft.Json;
-using ZenleRen.YAP.Service.Data.McBioSQLite;
+using static ZenleRen.YAP.Service.Data.McBioSQLite;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.Logging;
+using TelemetryData = ZenleRen.YAP.Service.Common.TelemetryData;
+using InstrumentationData = ZenleRen.YAP.Service.CSP.InstrumentationData;
 using ZenleRen.YAP.Security;
 
 namespace ZenleRen.YAP.Service.BaseObjects

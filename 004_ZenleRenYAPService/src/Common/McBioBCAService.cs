@@ -3,7 +3,6 @@ namespace ZenleRen.YAP.Service.Common
     using ZenleRen.YAP.Service.BaseObjects;
     using ZenleRen.YAP.Service.Core;
     using ZenleRen.YAP.Service.Data;
-    using ZenleRen.YAP.Service.DBAdapter;
     using ZenleRen.YAP.Service.RPC;
     using System;
     using System.Collections.Generic;
@@ -178,7 +177,7 @@ namespace ZenleRen.YAP.Service.Common
                         {
                             logger.Info("McBioBCAToken::ReEnrollBCA() - BCA reenrollment Provision is successfull");
                         }
-                        ErrorHelper.LogToMixPanel("Re-enroll Completed", "ReEnrollBCA", null);
+                        ErrorHelper.LogToMixPanel("Re-enroll Completed", "ReEnrollBCA", (Exception)null);
                     }
                     else
                     {
@@ -1205,7 +1204,7 @@ namespace ZenleRen.YAP.Service.Common
                     {
                         var msg = "McBioDeviceIDHelpers.GetBCADeviceID took  ";
                         msg += sw.ElapsedMilliseconds.ToString() + "ms";
-                        ErrorHelper.LogToMixPanel(msg, "McBioDeviceIDHelpers.GetBCADeviceID", null);
+                        ErrorHelper.LogToMixPanel(msg, "McBioDeviceIDHelpers.GetBCADeviceID", (Exception)null);
                     }
                 }
                 catch (Exception e)
@@ -1367,7 +1366,7 @@ namespace ZenleRen.YAP.Service.Common
                 if (!bcaServiceHelper.IsBCAServiceRunning())
                 {
                     String errorString = "BCA Service not running, attempting to start the service";
-                    ErrorHelper.LogToMixPanel(errorString, "StartBCAServiceIfNotRunningT", null);
+                    ErrorHelper.LogToMixPanel(errorString, "StartBCAServiceIfNotRunningT", (Exception)null);
                     bcaServiceHelper.StartBCAService();
                 }
             }

@@ -2,10 +2,9 @@ using System;
 using ZenleRen.YAP.Service.BaseObjects;
 using ZenleRen.YAP.Service.Core;
 using ZenleRen.YAP.Service.Data;
-using ZenleRen.YAP.Service.Helpers;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.ServiceCommands;
-using ZenleRen.YAP.Service.UsersManager;
+using static ZenleRen.YAP.Service.Common.UsersManager;
 using System.Collections.Generic;
 using ZenleRen.YAP.Service.Common.URIs;
 

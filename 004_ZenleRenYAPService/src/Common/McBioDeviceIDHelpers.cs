@@ -5,6 +5,7 @@ using System.Net;
 
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.BaseObjects;
+using CloudServer = ZenleRen.YAP.Service.BaseObjects.CloudServer;
 
 
 namespace ZenleRen.YAP.Service.Common

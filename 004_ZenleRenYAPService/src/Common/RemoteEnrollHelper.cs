@@ -1,6 +1,5 @@
 using ZenleRen.YAP.Service.Common.SignPacket;
 using ZenleRen.YAP.Service.ServiceCommands.SignPacket;
-using McBioUtility;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;

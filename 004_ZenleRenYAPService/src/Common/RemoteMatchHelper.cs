@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using System.Diagnostics;
 using System.Globalization;
 using OOBDevice = ZenleRen.YAP.Service.RPC.OOBDevice;
+using RiskAnalysisState = ZenleRen.YAP.Service.RPC.RiskAnalysisState;
 
 namespace ZenleRen.YAP.Service.Common
 {

@@ -88,7 +88,7 @@ namespace ZenleRen.YAP.Service.Common
         /// Never throws: any exception while building or sending is logged and false is returned. A
         /// null request or response context leaves that field unset.
         /// </summary>
-        public Boolean LogData(string logReferenceId, string message, string methodName, string trace, LogDataSeverity logDataSeverity, LogTarget logTarget, object requestContext, object responseContext)
+        public Boolean LogData(string logReferenceId, string message, string methodName, string trace, LogDataSeverity logDataSeverity = LogDataSeverity.LOG_SEVERITY_ERROR, LogTarget logTarget = LogTarget.LOCAL_AND_REMOTE, object requestContext = null, object responseContext = null)
         {
             Boolean isValid = false;
 

@@ -13,18 +13,13 @@ namespace ZenleRen.YAP.Service.Common
     using System.Security.AccessControl;
     using System.Security.Principal;
     using System.Text;
-    using static ZenleRen.YAP.Service.BaseObjects;
+    using ZenleRen.YAP.Service.BaseObjects;
     using ZenleRen.YAP.Service.Data.DTO;
     using ZenleRen.YAP.Service.Data;
     using static ZenleRen.YAP.Service.RPC.YAPConstants;
     using System.Linq;
     using ZenleRen.YAP.Security;
-    using ZenleRen.YAP.Service.Data.DTO.DBInfo;
-    using ZenleRen.YAP.Service.DataBase;
     using ZenleRen.YAP.Service.Logging;
-    using ZenleRen.YAP.Service.AdminSettings;
-    using static ZenleRen.YAP.Service.AdminSettings.AdminSettingsDefinitions;
-    using static ZenleRen.YAP.Service.AdminSettings.AdminSettingsDefinitions.GeneralSettings;
 
     public class SettingsHelper
     {

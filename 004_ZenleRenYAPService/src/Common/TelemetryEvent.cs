@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using YAPCommon.Util;
 
 namespace ZenleRen.YAP.Service.Common
 {

@@ -1,14 +1,7 @@
-using Zenleren.TrueKey.Service.BCAAdapterWrapper.Request;
-using ZenleRen.YAP.BCAAdapter;
-using ZenleRen.YAP.Inter.RPC;
 using ZenleRen.YAP.Service.BaseObjects;
-using ZenleRen.YAP.Service.BCAAdapterWrapper;
-using ZenleRen.YAP.Service.BCAAdapterWrapper.Request;
 using ZenleRen.YAP.Service.Data;
 using ZenleRen.YAP.Service.Data.DTO;
 using ZenleRen.YAP.Service.RPC;
-using ZenleRen.YAP.Service.RPC.Request;
-using ZenleRen.YAP.Service.RPC.Response;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

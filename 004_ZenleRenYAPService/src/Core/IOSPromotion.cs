@@ -1,4 +1,3 @@
-using ZenleRen.YAP.Service.ServerModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

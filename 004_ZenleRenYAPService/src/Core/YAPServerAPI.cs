@@ -11,7 +11,6 @@ using ZenleRen.YAP.Service.ServiceCallbacks;
 using ZenleRen.YAP.Service.ServiceCommands.CA;
 using System.Threading.Tasks;
 using System.Threading;
-using ZenleRen.YAP.Service.ServiceCommands.Auth;
 
 namespace ZenleRen.YAP.Service.Core
 {
@@ -898,10 +897,10 @@ namespace ZenleRen.YAP.Service.Core
             return result;
         }
 
-        public List<CloudServer> GetCloudServers()
+        public List<RPC.CloudServer> GetCloudServers()
         {
             // This stays null when the command fails or throws. It never becomes an empty list.
-            List<CloudServer> cspServers = null;
+            List<RPC.CloudServer> cspServers = null;
             try
             {
                 GetCloudServersCommand getCspServersCommand = new GetCloudServersCommand();

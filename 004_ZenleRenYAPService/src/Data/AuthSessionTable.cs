@@ -1,6 +1,5 @@
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.RPC;
-using ZenleRen.YAP.Service.WctAdapter.Wrappers;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Text;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.RPC;
-using ZenleRen.YAP.Service.DataService;
 
 namespace ZenleRen.YAP.Service.Data
 {

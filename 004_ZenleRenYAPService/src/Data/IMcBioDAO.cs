@@ -1,5 +1,4 @@
 using ZenleRen.YAP.Service.Common;
-using ZenleRen.YAP.Service.DAO.CryptoKey;
 using ZenleRen.YAP.Service.Data.DTO;
 using System.Collections.Generic;
 using System.Data.SQLite;

@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenleren.TrueKey.BCAAdapter;
 using ZenleRen.YAP.Service.Common.SignPacket;
-using ZenleRen.YAP.MatrixAdapter.DTO;
 
 #pragma warning disable CS1587 // XML comment is not placed on a valid language element
 

@@ -1,4 +1,3 @@
-using ZenleRen.YAP.MatrixAdapter.Interfaces;
 using System.Diagnostics.CodeAnalysis;
 
 namespace ZenleRen.YAP.Service.RPC

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using BCAAdapter;
-using ZenleRen.YAP.MatrixAdapter.Interfaces;
 
 namespace ZenleRen.YAP.Service.RPC2
 {

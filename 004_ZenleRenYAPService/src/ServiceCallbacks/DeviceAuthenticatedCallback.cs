@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZenleRen.YAP.Service.Common;
-using ZenleRen.YAP.Service.Controllers;
 using ZenleRen.YAP.Service.ServiceTargets;
 using ZenleRen.YAP.Service.RPC;
 

@@ -9,11 +9,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static ZenleRen.YAP.Service.Common.CreateFeedback;
 using static ZenleRen.YAP.Service.Common.RemoteMatchHelper;
 using static ZenleRen.YAP.Service.ServiceCommands.CaptureCommand;
 
 using ZenleRen.YAP.Service.Data.DTO;
+using FaceQuality = BCAAdapter.FaceQuality;
 
 namespace ZenleRen.YAP.Service.ServiceCallbacks
 {
@@ -198,7 +198,7 @@ namespace ZenleRen.YAP.Service.ServiceCallbacks
                 errorMessage = "";
                 errorCode = (uint)MCBIO_ERRORS.BCA_FACE_SPOOF_DETECTED;
             }
-            CallbackFeedback callbackFeedback = CreateFeedback.Invoke(ErrorSource.BCA, (Int32)errorCode, errorMessage);
+            CallbackFeedback callbackFeedback = FeedbackHelper.GetCallbackFeedback.Invoke(ErrorSource.BCA, (Int32)errorCode, errorMessage);
             _logger.Debug($"PabeWrapperExeption received. Creating feedback. Error Code: {callbackFeedback.Code} - Description: {callbackFeedback.Description}");
             RemoteMatchFeedback remoteMatchFeedback = ToRemoteFeedback(callbackFeedback);
             SendFeedback(remoteMatchFeedback);
@@ -209,7 +209,7 @@ namespace ZenleRen.YAP.Service.ServiceCallbacks
         /// </summary>
         private void Error(Exception ex)
         {
-            CallbackFeedback callbackFeedback = CreateFeedback.Invoke(ErrorSource.SERVICE, (int)MCBIO_ERRORS.MCBIO_ERR_GENERIC, ex.Message);
+            CallbackFeedback callbackFeedback = FeedbackHelper.GetCallbackFeedback.Invoke(ErrorSource.SERVICE, (int)MCBIO_ERRORS.MCBIO_ERR_GENERIC, ex.Message);
             RemoteMatchFeedback remoteMatchFeedback = ToRemoteFeedback(callbackFeedback);
             SendFeedback(remoteMatchFeedback);
         }

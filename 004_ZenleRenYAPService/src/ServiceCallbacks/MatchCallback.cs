@@ -92,7 +92,7 @@ namespace ZenleRen.YAP.Service.ServiceCallbacks
                 // not left waiting.
                 String error = "MatchCallback::Invoke: parameter is not a Credential";
                 logger.Error(error);
-                CallbackFeedback callbackFeedback = CreateFeedback.Invoke(ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.INVALID_CALLBACK_RECEIVED, error);
+                CallbackFeedback callbackFeedback = FeedbackHelper.GetCallbackFeedback.Invoke(ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.INVALID_CALLBACK_RECEIVED, error);
                 LocalMatchFeedback localMatchFeedback = new LocalMatchFeedback()
                 {
                     Data = null,

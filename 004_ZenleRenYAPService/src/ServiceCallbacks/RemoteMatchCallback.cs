@@ -1,6 +1,5 @@
 using System;
 using ZenleRen.YAP.Service.Common;
-using ZenleRen.YAP.Service.Controllers;
 using ZenleRen.YAP.Service.ServiceCommands;
 using ZenleRen.YAP.Service.ServiceTargets;
 using ZenleRen.YAP.Service.RPC;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using BCAAdapter;
 using ZenleRen.YAP.Service.Common;
-using ZenleRen.YAP.Service.Controllers;
 using ZenleRen.YAP.Service.ServiceTargets;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.Common.FramePrcessors;

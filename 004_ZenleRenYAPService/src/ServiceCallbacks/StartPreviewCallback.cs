@@ -8,7 +8,6 @@ using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.Common.FramePrcessors;
 using ZenleRen.YAP.Service.ServiceCommands;
 using ZenleRen.YAP.Service.Core;
-using ZenleRen.YAP.Service.Controllers;
 
 namespace ZenleRen.YAP.Service.ServiceCallbacks
 {

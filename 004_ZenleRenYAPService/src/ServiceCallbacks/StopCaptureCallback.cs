@@ -1,5 +1,4 @@
 using ZenleRen.YAP.Service.Common;
-using ZenleRen.YAP.Service.Controllers;
 using ZenleRen.YAP.Service.ServiceTargets;
 using ZenleRen.YAP.Service.RPC;
 

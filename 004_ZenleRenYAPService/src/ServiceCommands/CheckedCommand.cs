@@ -1,5 +1,4 @@
 using ZenleRen.YAP.Service.BaseObjects;
-using ZenleRen.YAP.Service.BaseObjects.Native;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.RPC;
 

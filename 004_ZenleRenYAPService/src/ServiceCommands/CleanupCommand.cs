@@ -1,4 +1,3 @@
-using Caltaro.Yap.Service.DataObjects;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.ServiceCommands;

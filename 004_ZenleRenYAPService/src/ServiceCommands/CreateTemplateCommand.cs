@@ -36,7 +36,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
             logger.Debug("CreateTemplateCommand EXECUTION");
 
             // Yellow marks that capture is in progress.
-            this.bcaClient.SetFaceIndicatorColor(FaceIndicatorColor.Yellow);
+            this.bcaClient.SetFaceIndicatorColor(BCAAdapter.FaceIndicatorColor.Yellow);
             FaceTemplate template = this.CreateTemplate();
 
             // Any error was already sent to the callback inside CreateTemplate, so only a log

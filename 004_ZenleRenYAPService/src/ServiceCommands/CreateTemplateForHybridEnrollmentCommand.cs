@@ -3,11 +3,9 @@ using BCAAdapter;
 using ZenleRen.YAP.Service.BaseObjects;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.Data;
-using ZenleRen.YAP.Service.Exceptions;
 using ZenleRen.YAP.Service.Logging;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.ServiceCallbacks;
-using ZenleRen.YAP.Service.Types;
 using System.Collections.Concurrent;
 
 namespace ZenleRen.YAP.Service.ServiceCommands

@@ -43,7 +43,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 RemoteUserInfo tempInfo = McBioDBService.GetDefaultDAO("").GetRemoteUserByEmail(mailDecrypted);
                 if(tempInfo == null)
                 {
-                    callback.Error(CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.TEMPLATE_DOES_NOT_EXIST, "Template not available"));
+                    callback.Error(CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.TEMPLATE_DOES_NOT_EXIST, "Template not available"));
                     return false;
                 }
                 faceTemplate = tempInfo.Template;
@@ -68,12 +68,12 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 
             }
             catch (PabeWrapperException pabEx){
-                callback.Error(CreateFeedback.Invoke(Service.RPC.ErrorSource.BCA, (int)pabEx.GetError(), pabEx.Message));
+                callback.Error(CreateFeedback.Invoke(RPC.ErrorSource.BCA, (int)pabEx.GetError(), pabEx.Message));
                 return false;
             }
             catch (Exception ex)
             {
-                callback.Error(CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.ENROLLMENT_FAILED, ex.Message));
+                callback.Error(CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.ENROLLMENT_FAILED, ex.Message));
                 return false;
             }
             return true;

@@ -21,7 +21,6 @@ using ZenleRen.YAP.Service.Data;
 
 using System.Diagnostics;
 
-using YAPService;
 
 
 

@@ -6,7 +6,6 @@ using ZenleRen.YAP.Service.Common;
 using BCAAdapter;
 using ZenleRen.YAP.Service.BaseObjects;
 using ZenleRen.YAP.Service.Data;
-using YAPService;
 using ZenleRen.YAP.Service.ServiceCallbacks;
 using ZenleRen.YAP.Service.CSP;
 using ZenleRen.YAP.Service.RPC;

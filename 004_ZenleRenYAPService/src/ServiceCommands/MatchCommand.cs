@@ -130,7 +130,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                     if (user == null || user.Id == 0)
                     {
                         callback.Error(
-                            CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.INVALID_TEMPLATE_MATCHED, "ERROR: template does not exists into DB"));
+                            CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.INVALID_TEMPLATE_MATCHED, "ERROR: template does not exists into DB"));
                         return null;
                     }
                 }
@@ -138,7 +138,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
             catch (Exception ex)
             {
                 callback.Error(
-                 CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.CONNECTION_ERROR, ex.Message));
+                 CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.CONNECTION_ERROR, ex.Message));
                 return null;
             }
 
@@ -174,7 +174,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 else
                 {
                     logger.Info("MatchCommand::Match Spoof mode is enabled");
-                    callbackFeedback = CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.BCASERVICE_TO_MATCH_IN_SPOOFING_MODE, "Spoof mode enabled");
+                    callbackFeedback = CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.BCASERVICE_TO_MATCH_IN_SPOOFING_MODE, "Spoof mode enabled");
                 }
             }
             catch (PabeWrapperException pabEx)
@@ -203,12 +203,12 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 }
                 else
                 {
-                    callbackFeedback = CreateFeedback.Invoke(Service.RPC.ErrorSource.BCA, (int)pabEx.GetError(), pabEx.Message);
+                    callbackFeedback = CreateFeedback.Invoke(RPC.ErrorSource.BCA, (int)pabEx.GetError(), pabEx.Message);
                 }
             }
             catch(Exception ex)
             {
-                callbackFeedback = CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.CONNECTION_ERROR, ex.Message);
+                callbackFeedback = CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.CONNECTION_ERROR, ex.Message);
             }
             finally
             {
@@ -225,7 +225,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
             }
             else if (matchResult == null || matchResult.Template == null)
             {
-                callback.Error(CreateFeedback.Invoke(Service.RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.INVALID_FACE_TEMPLATE, "The template is null"));
+                callback.Error(CreateFeedback.Invoke(RPC.ErrorSource.SERVICE, (int)YAP.Service.Controller.McBioCtrlCode.INVALID_FACE_TEMPLATE, "The template is null"));
             }
 
             return matchResult;

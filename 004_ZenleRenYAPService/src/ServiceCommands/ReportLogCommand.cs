@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenleRen.YAP.Service.BaseObjects;
 using ZenleRen.YAP.Service.Common;
-using YAPService;
 using ZenleRen.YAP.Service.Core;
 using System.Collections;
 using ZenleRen.YAP.Service.CSP;

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Script.Serialization;
-using ZenleRen.YAP.Service.Data.SubscriptionData;
 
 namespace ZenleRen.YAP.Service.ServiceCommands
 {

@@ -6,7 +6,6 @@ using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.Data;
 using System.Globalization;
-using ZenleRen.YAP.Service.Data.SubscriptionData;
 using ZenleRen.YAP.Service.Common.URIs;
 
 namespace ZenleRen.YAP.Service.ServiceCommands

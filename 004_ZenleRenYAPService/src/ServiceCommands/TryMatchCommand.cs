@@ -276,7 +276,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
             try
             {
                 // Grab ootransid if there is one
-                SignPacket.faceMatchData deserializedmatchData = RemoteMatchHelper.SerializePayload(_requestContext);
+                Common.SignPacket.faceMatchData deserializedmatchData = RemoteMatchHelper.SerializePayload(_requestContext);
                 // The transaction id is optional. A payload without user data passes null to the
                 // enrollment command.
                 if (deserializedmatchData != null && deserializedmatchData.userData != null)
@@ -370,7 +370,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
 
                     // The list always holds exactly one template, so the match can only succeed
                     // against the user found by email.
-                    faceMatchResults = _bcaClient.MatchByTemplateIds(_livenessType, FaceIndicatorColor.e_Green, (uint)SettingsHelper.GetMatchingSessionTimeOutForLocalMatchByEmail(), templateList);
+                    faceMatchResults = _bcaClient.MatchByTemplateIds(_livenessType, BCAAdapter.FaceIndicatorColor.e_Green, (uint)SettingsHelper.GetMatchingSessionTimeOutForLocalMatchByEmail(), templateList);
                     if (faceMatchResults != null && faceMatchResults.Template != null)
                     {
                         _localMatchSuccessForHybridMatchEvent.Set();
@@ -389,7 +389,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                         _logger.Error(error);
                     }
 
-                    SignPacket.ResponseResult result = new SignPacket.ResponseResult();
+                    Common.SignPacket.ResponseResult result = new Common.SignPacket.ResponseResult();
                     result.IsSuccess = false;
                     result.ErrorDescription = wex.Message;
                     Common.Telemetry.SendTryMatch(string.Empty, result, 0);
@@ -405,7 +405,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 {
                     String error = "TryMatchCommand::LocalMatch ERROR " + ex.Message;
 
-                    SignPacket.ResponseResult result = new SignPacket.ResponseResult();
+                    Common.SignPacket.ResponseResult result = new Common.SignPacket.ResponseResult();
                     result.IsSuccess = false;
                     result.ErrorDescription = ex.Message;
                     Common.Telemetry.SendTryMatch(string.Empty, result, 0);

@@ -2,14 +2,10 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Zenleren.TrueKey.BCAAdapter;
-using ZenleRen.YAP.MatrixAdapter.DTO;
 using ZenleRen.YAP.Service.Common.SignPacket;
 using ZenleRen.YAP.Service.Data;
 using ZenleRen.YAP.Service.Data.DTO;
 
-using ZenleRen.YAP.Service.WhiteCertificate;
-using ZenleRen.YAP.SDK.Common;
 using NLog;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Crypto;

@@ -1,4 +1,3 @@
-using ZenleRen.YAP.Service.SystemEnvironment;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -211,9 +210,9 @@ namespace ZenleRen.YAP.Service.Common.SignPacket
         [DataMember]
         internal string bssid = string.Empty;
         [DataMember]
-        internal int ssid;
+        internal string ssid = string.Empty;
         [DataMember]
-        internal string rssi = string.Empty;
+        internal int rssi;
         [DataMember]
         internal bool connected
         {

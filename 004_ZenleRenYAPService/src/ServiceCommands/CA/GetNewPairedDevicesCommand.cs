@@ -2,6 +2,7 @@ using BCAAdapter;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.Common.RemoteOperations;
 using ZenleRen.YAP.Service.Common.SignPacket;
+using DeviceInfo = ZenleRen.YAP.Service.Common.SignPacket.DeviceInfo;
 using ZenleRen.YAP.Service.Data;
 using ZenleRen.YAP.Service.RPC;
 using Newtonsoft.Json;

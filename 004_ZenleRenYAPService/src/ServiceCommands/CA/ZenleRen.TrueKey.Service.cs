@@ -3,6 +3,7 @@ using ZenleRen.YAP.Service.BaseObjects;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.Common.RemoteOperations;
 using ZenleRen.YAP.Service.Common.SignPacket;
+using DeviceInfo = ZenleRen.YAP.Service.Common.SignPacket.DeviceInfo;
 using ZenleRen.YAP.Service.Data;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.ServiceCommands;

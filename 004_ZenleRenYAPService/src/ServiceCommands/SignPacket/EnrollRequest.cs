@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZenleRen.YAP.Service.Common.SignPacket;
 using ZenleRen.YAP.Service.Common;
 using Newtonsoft.Json;
-using ZenleRen.YAP.Service.Common.AvProduct;
 using BCAAdapter;
 using ZenleRen.YAP.Service;
 
@@ -118,7 +117,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands.SignPacket
             // sections go out empty or as the caller gave them.
             if (BCADevice_id != null && BCADevice_id.IsValidOtp())
             {
-                DeviceInfo Device_info = GetDeviceContextInfoData();
+                BCAAdapter.DeviceInfo Device_info = GetDeviceContextInfoData();
                 if (Device_info != null)
                 {
                     Dictionary<string, string> hardware = Telemetry.GetHardwareInfo();
@@ -137,7 +136,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands.SignPacket
                     // entry.
                     info.processorName = hardware["device_processor_name"];
                     info.videoDevices = GetVideoDeviceIDs();
-                    info.deviceType = DeviceType.PC;
+                    info.deviceType = Common.SignPacket.DeviceType.PC;
                     info.devicePlatformID = DevicePlatformType.Windows;
                 }
             }

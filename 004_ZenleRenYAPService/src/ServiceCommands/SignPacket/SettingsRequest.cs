@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZenleRen.YAP.Service.Common.SignPacket;
 using ZenleRen.YAP.Service.Common;
 using Newtonsoft.Json;
-using ZenleRen.YAP.Service.Common.AvProduct;
 using BCAAdapter;
 using ZenleRen.YAP.Service;
 
@@ -180,7 +179,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands.SignPacket
             // empty or as the caller gave it.
             if (BCADevice_id != null && BCADevice_id.IsValidOtp())
             {
-                DeviceInfo Device_info = GetDeviceContextInfoData();
+                BCAAdapter.DeviceInfo Device_info = GetDeviceContextInfoData();
                 if (Device_info != null)
                 {
                     Dictionary<string, string> hardware = Telemetry.GetHardwareInfo();
@@ -198,7 +197,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands.SignPacket
                     // The indexer throws KeyNotFoundException if the hardware info lacks this key.
                     info.processorName = hardware["device_processor_name"];
                     info.videoDevices = GetVideoDeviceIDs();
-                    info.deviceType = DeviceType.PC;
+                    info.deviceType = Common.SignPacket.DeviceType.PC;
                     info.devicePlatformID = DevicePlatformType.Windows;
                 }
             }

@@ -59,7 +59,7 @@ namespace ZenleRen.YAP.Security
             rsaKeyPairGenerator.Init(keyGenerationParameters);
             AsymmetricCipherKeyPair asymmetricCipherKeyPair = rsaKeyPairGenerator.GenerateKeyPair();
             x509V3CertificateGenerator.SetPublicKey(asymmetricCipherKeyPair.Public);
-            X509Certificate X509Cert = x509V3CertificateGenerator.Generate(asymmetricCipherKeyPair.Private, secureRandom);
+            Org.BouncyCastle.X509.X509Certificate X509Cert = x509V3CertificateGenerator.Generate(asymmetricCipherKeyPair.Private, secureRandom);
             X509Certificate2 cert = new X509Certificate2(X509Cert.GetEncoded());
             // Rebuilding the key from its PKCS#8 encoding gives CRT parameters that
             // DotNetUtilities.ToRSA accepts.

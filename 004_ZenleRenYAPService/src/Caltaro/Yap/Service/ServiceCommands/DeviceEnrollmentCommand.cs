@@ -1,11 +1,9 @@
 using System.Collections.Concurrent;
-using Zenleren.Yap.Service.Types.Exceptions;
 using ZenleRen.YAP.Service.RPC;
 using ZenleRen.YAP.Service.ServiceCallbacks;
 using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.ServiceCommands;
 using ZenleRen.YAP.Service;
-using Caltaro.Yap.Service.DataObjects;
 using System.Diagnostics;
 
 

@@ -1,25 +1,17 @@
-using ZenleRen.SOLDANEX.Service.ServiceCommands.SignPacket;
-using ZenleRen.SOLDANEX.Service.ServiceCommands.SignPacket.Utrace;
 using System.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Diagnostics.Eventing.Reader;
-using ZenleRen.SOLDANEX.Service.BaseObjects;
+using ZenleRen.YAP.Service.BaseObjects;
 using System.Globalization;
 using System.Management;
-#if !DESKTOP_BUILD
-using ZenleRen.SOLDANEX.Service.ThriftComm;
-#endif
 using System.Text;
-using ZenleRen.SOLDANEX.Service.RPC;
-using ZenleRen.SOLDANEX.Service.Common.Utility.ServiceHelper;
-using ZenleRen.SOLDANEX.BusinessObjects.Services;
-using ZenleRen.SOLDANEX.BusinessObjects.Constants;
+using ZenleRen.YAP.Service.RPC;
 using System.Web.Script.Serialization;
 
-namespace ZenleRen.SOLDANEX.Service.Common
+namespace ZenleRen.YAP.Service.Common
 {
     public static class Telemetry
     {

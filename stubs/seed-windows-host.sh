@@ -1,0 +1,54 @@
+#!/bin/bash
+# Seeds the data a Windows host would hold for the service, where the stand-ins read it: Mono's
+# emulated HKLM (the service's InstallInfo; ProfileList with the current user, SID and picture),
+# the account file stubs/WinHost checks for LogonUser, and the vault stand-in's trust list.
+# Idempotent; the seed owns the values.xml of the keys it writes.
+# Usage: seed-windows-host.sh [install dir]  (env: WINHOST_DIR, WINHOST_PASSWORD, MONO_REGISTRY_PATH)
+set -e
+here=$(cd "$(dirname "$0")" && pwd)
+install=${1:-$here/../004_ZenleRenYAPService/bin/Debug}
+[ -d "$install" ] && install=$(cd "$install" && pwd)
+winhost=${WINHOST_DIR:-/var/lib/winhost}
+hklm=${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine
+user=$(id -un)
+domain=$(uname -n | cut -d. -f1 | tr a-z A-Z)
+mid=$(cat /etc/machine-id 2>/dev/null || uname -n | md5sum)
+sid="S-1-5-21-$((16#${mid:0:8}))-$((16#${mid:8:8}))-$((16#${mid:16:8}))-$((1000 + $(id -u)))"
+
+esc() { local s=${1//&/&amp;}; s=${s//</&lt;}; s=${s//>/&gt;}; s=${s//\"/&quot;}; printf '%s' "$s"; }
+# key <key dir under HKLM> name=value... : REG_SZ values, written in Mono's values.xml form
+key() {
+    local d="$hklm/$1" kv; shift
+    mkdir -p "$d"
+    { echo "<values>"
+      for kv in "$@"; do printf '<value name="%s"\ntype="string">%s</value>\n' "$(esc "${kv%%=*}")" "$(esc "${kv#*=}")"; done
+      echo "</values>"; } > "$d/values.xml.tmp"
+    mv "$d/values.xml.tmp" "$d/values.xml"
+}
+
+key software/truekey/installinfo "InstallDir=$install"
+# ProgramData is listed by the code as "<ProgramData>\Microsoft\User Account Pictures".
+profiles="software/microsoft/windows nt/currentversion/profilelist"
+key "$profiles" "ProgramData=$winhost/ProgramData" 'ProfilesDirectory=C:\Users'
+# Windows keeps the SID's case; the stand-in opens keys without regard to case.
+key "$profiles/$sid" "ProfileImagePath=C:\\Users\\$user"
+
+# The account picture: header 1,3,1,length, then a 1x1 bitmap.
+pics="$winhost/ProgramData\\Microsoft\\User Account Pictures"
+mkdir -p "$pics"
+printf '\1\0\0\0\3\0\0\0\1\0\0\0\72\0\0\0BM\72\0\0\0\0\0\0\0\66\0\0\0\50\0\0\0\1\0\0\0\1\0\0\0\1\0\30\0\0\0\0\0\4\0\0\0\0\0\0\0\0\0\0\0\0\0\0\0\0\0\0\0\200\200\200\0' \
+    > "$pics/$domain+$user.dat"
+
+# LogonUser accounts: DOMAIN\user:password
+touch "$winhost/accounts"
+{ while IFS= read -r l; do [[ "${l,,}" == "${domain,,}\\${user,,}:"* ]] || echo "$l"; done < "$winhost/accounts"
+  echo "$domain\\$user:${WINHOST_PASSWORD:-winhost-pass}"; } > "$winhost/accounts.tmp"
+chmod 600 "$winhost/accounts.tmp"
+mv "$winhost/accounts.tmp" "$winhost/accounts"
+
+# Client executables the vault stand-in trusts (SHA-256). Under Mono a managed client's main
+# module is the Mono runtime itself.
+trust=/usr/share/ZenleRen/Vault/trusted.txt
+mkdir -p "$(dirname "$trust")"
+hash=$(sha256sum "$(readlink -f "$(command -v mono)")" | cut -d' ' -f1)
+grep -qix "$hash" "$trust" 2>/dev/null || echo "$hash" >> "$trust"

@@ -12,7 +12,7 @@ namespace ZenleRen.YAP.Service.Data
     {
         
 
-        static ServiceLogger logger = new ZenleRen.YAP.Service.Common.ServiceLogger();
+        static ServiceLogger logger = new ZenleRen.YAP.Service.ServiceLogger();
         /// <summary>
         /// Data structure for keeping track of auth sessions
         /// </summary>

@@ -11,7 +11,14 @@ namespace ZenleRen.YAP.Service.RPC
         ENROLL = 4,
         START_OBFUSCATED_PREVIEW = 5,
         START_DOTS_PREVIEW = 6,
-        START_OBFUSCATED_DOTS_PREVIEW = 7
+        START_OBFUSCATED_DOTS_PREVIEW = 7,
+        START_OPERATION = 8,
+        STOP_OPERATION = 9,
+        START_ENROLL_PREVIEW = 10,
+        STOP_ENROLL_PREVIEW = 11,
+        ASYNC_CREATE_TEMPLATE = 12,
+        ASYNC_ENROLL_USER = 13,
+        START_ENDROLL_THROUGH_CLAIM_TOKEN = 14
     }
     public enum PreviewTypes
     {

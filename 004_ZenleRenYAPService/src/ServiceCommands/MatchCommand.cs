@@ -169,7 +169,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                     // Timing starts at the match call so the spoofing back-off can be measured
                     // against the session timeout.
                     spoofingWatch.Start();
-                    matchResult = bcaClient.MatchByTemplateIds(livenessType, FaceIndicatorColor.Grey, (uint)SettingsHelper.GetMatchingSessionTimeOut(), templates);
+                    matchResult = bcaClient.MatchByTemplateIds(livenessType, BCAAdapter.FaceIndicatorColor.Grey, (uint)SettingsHelper.GetMatchingSessionTimeOut(), templates);
                 }
                 else
                 {

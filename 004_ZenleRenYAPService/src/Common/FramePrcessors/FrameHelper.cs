@@ -29,7 +29,7 @@ namespace ZenleRen.YAP.Service.Common.FramePrcessors
                 Height = (int)faceFrame.height,
                 Image = getRawPicture(faceFrame.processedImage, format),
                 IsProcessed = Convert.ToBoolean(faceFrame.isProcessed),
-                Quality = faceFrame.quality,
+                Quality = (ZenleRenRPC.FaceQuality)faceFrame.quality,
                 Version = (int)faceFrame.version,
                 Width = (int)faceFrame.width,
                 Animation = faceFrame.animation != null ? GetAnimationData(faceFrame.animation) : null

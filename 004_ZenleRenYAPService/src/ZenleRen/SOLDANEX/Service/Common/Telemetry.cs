@@ -482,7 +482,7 @@ namespace ZenleRen.YAP.Service.Common
                     result.Clear();
                     result.Append(UUID_TK);
                     // discard email, get puid
-                    string puid = AbstractSignPacket.GetPuid(uuidOrEmail);
+                    string puid = ServiceCommands.SignPacket.AbstractSignPacket.GetPuid(uuidOrEmail);
                     if (!string.IsNullOrWhiteSpace(puid))
                     {
                         hasMemberAccountPresent = true;

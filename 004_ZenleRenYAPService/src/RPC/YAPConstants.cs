@@ -1,0 +1,6 @@
+namespace ZenleRen.YAP.Service.RPC
+{
+  public static class YAPConstants
+  {
+  }
+}

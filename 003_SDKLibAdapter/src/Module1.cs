@@ -1,6 +1,6 @@
 using ZenleRen.YAP.SDKLibAdapter;
 
-internal class Module1
+internal partial class Module1
 {
     /// <summary>
     /// Maps each event field to its reporting key; keys mix styles and case, so changing one

@@ -1,7 +1,6 @@
 namespace ZenleRen.YAP.UI.FlowStateMachine
 {
     using ZenleRen.YAP.UI.Events;
-    using ZenleRen.YAP.UI.FlowStateMachine.WelcomeStates;
     using ZenleRen.YAP.UI.ViewModels;
     using ZenleRen.YAP.SDKLibAdapter;
     using System;

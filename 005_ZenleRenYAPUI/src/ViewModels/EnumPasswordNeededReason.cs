@@ -10,6 +10,7 @@ namespace ZenleRen.YAP.UI.ViewModels
         SIGN_IN = 2,
         CHANGE_PASSWORD = 3,
         LINK = 4,
-        UPDATE_ACCOUNT = 5
+        UPDATE_ACCOUNT = 5,
+        REQUEST = 6
     }
 }

@@ -7,7 +7,7 @@ namespace ZenleRen.YAP.SDKLibAdapter
     /// This class wraps one shared native instance (m_faceLogin) together with one callback holder
     /// per operation. Results and errors come back through events rather than return values.
     /// </summary>
-    public class FaceLogin : IDisposable
+    public partial class FaceLogin : IDisposable
     {
         private FaceLogin.ReceivedFrameEvent receivedFrameEvent;
         private FaceLogin.LocalMatchEvent localMatchEvent;

@@ -1,0 +1,6 @@
+namespace ZenleRen.YAP.UI.ViewModels
+{
+    public class PleaseWaitViewModel : ViewModelBase
+    {
+    }
+}

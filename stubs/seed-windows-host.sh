@@ -1,7 +1,8 @@
 #!/bin/bash
 # Seeds the data a Windows host would hold for the service, where the stand-ins read it: Mono's
 # emulated HKLM (the service's InstallInfo; ProfileList with the current user, SID and picture),
-# the account file stubs/WinHost checks for LogonUser, and the vault stand-in's trust list.
+# the account file stubs/WinHost checks for LogonUser, and the vault stand-in's trust list; then
+# seed-cloud.sh, which prints the proxy setting that points the service at stubs/CloudServer.
 # Idempotent; the seed owns the values.xml of the keys it writes.
 # Usage: seed-windows-host.sh [install dir]  (env: WINHOST_DIR, WINHOST_PASSWORD, MONO_REGISTRY_PATH)
 set -e
@@ -52,3 +53,5 @@ trust=/usr/share/ZenleRen/Vault/trusted.txt
 mkdir -p "$(dirname "$trust")"
 hash=$(sha256sum "$(readlink -f "$(command -v mono)")" | cut -d' ' -f1)
 grep -qix "$hash" "$trust" 2>/dev/null || echo "$hash" >> "$trust"
+
+"$here/seed-cloud.sh"

@@ -1,0 +1,105 @@
+// Stand-in for the cloud servers' routes on the remote-users sync job, answered from the users file:
+//   {"Profiles": [profile, ...], "Subscriptions": [subscription, ...], "GlobalSetting": {"id": "value"},
+//    "Devices": {"<device id>": {...}}}
+// Profiles and subscriptions carry the service's field names (ProfileUId, Email, FirstName, ...;
+// ProfileUid, SubKey, pkgName, ...). Devices are written here when the soft-token route enrolls one.
+//   POST /sp/pabe/v2/so  software device token: enrolls a device, or re-enrolls a known one that
+//                        shows its re-enroll token; answers its device id, nonce and tokens.
+//   POST /sp/profile/v1/us  users sync: for an enrolled DeviceId, the stored profiles, subscriptions
+//                        and global settings; any other device is refused.
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace CloudServer
+{
+    internal static class Routes
+    {
+        internal static string UsersFile;
+        private static readonly object locker = new object();
+
+        internal static string Answer(string method, string path, string body, out int status)
+        {
+            status = 200;
+            try
+            {
+                lock (locker)
+                {
+                    if (method == "POST" && path == "/sp/pabe/v2/so") return SoftToken(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/sp/profile/v1/us") return UsersSync(JObject.Parse(body)).ToString(Formatting.None);
+                }
+                status = 404;
+                return "{\"error\":\"no route " + method + " " + path + "\"}";
+            }
+            catch (JsonException ex)
+            {
+                status = 400;
+                return JsonConvert.SerializeObject(new { error = ex.Message });
+            }
+        }
+
+        private static JObject SoftToken(JObject request)
+        {
+            JObject data = Load();
+            JObject devices = data["Devices"] as JObject ?? (JObject)(data["Devices"] = new JObject());
+            string deviceId = (string)request["tkDeviceId"];
+            JObject known = string.IsNullOrEmpty(deviceId) ? null : devices[deviceId] as JObject;
+            if (known != null && (string)known["reEnrollToken"] != (string)request["reEnrollToken"])
+            {
+                return new JObject { ["responseResult"] = new JObject { ["isSuccess"] = false, ["errorCode"] = "INVALID_REENROLL_TOKEN",
+                    ["errorDescription"] = "The re-enroll token does not match the device", ["transactionId"] = Guid.NewGuid().ToString() } };
+            }
+            if (known == null) deviceId = Guid.NewGuid().ToString();
+
+            var device = new JObject
+            {
+                ["nonce"] = Token(), ["reEnrollToken"] = Token(), ["clientToken"] = Token(),
+                ["clientUDID"] = request["clientUDID"], ["deviceName"] = request["deviceName"], ["enrolled"] = DateTime.UtcNow
+            };
+            devices[deviceId] = device;
+            Save(data);
+            return new JObject
+            {
+                ["responseResult"] = new JObject { ["isSuccess"] = true, ["transactionId"] = Guid.NewGuid().ToString() },
+                ["clientToken"] = device["clientToken"], ["tkDeviceId"] = deviceId,
+                ["tkDeviceNonce"] = device["nonce"], ["tkReEnrollToken"] = device["reEnrollToken"]
+            };
+        }
+
+        private static JObject UsersSync(JObject request)
+        {
+            JObject data = Load();
+            string deviceId = (string)request["DeviceId"];
+            if (string.IsNullOrEmpty(deviceId) || (data["Devices"] as JObject)?[deviceId] == null)
+            {
+                return new JObject { ["ResponseResult"] = new JObject { ["IsSuccess"] = false, ["ErrorCode"] = "DEVICE_NOT_FOUND",
+                    ["ErrorDescription"] = "No enrolled device " + deviceId, ["TransactionId"] = Guid.NewGuid().ToString() } };
+            }
+            return new JObject
+            {
+                ["ResponseResult"] = new JObject { ["IsSuccess"] = true, ["TransactionId"] = Guid.NewGuid().ToString() },
+                ["Profiles"] = data["Profiles"] ?? new JArray(), ["Subscriptions"] = data["Subscriptions"], ["GlobalSetting"] = data["GlobalSetting"]
+            };
+        }
+
+        private static JObject Load()
+        {
+            return File.Exists(UsersFile) ? JObject.Parse(File.ReadAllText(UsersFile)) : new JObject();
+        }
+
+        private static void Save(JObject data)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(UsersFile)));
+            File.WriteAllText(UsersFile, data.ToString());
+        }
+
+        private static string Token()
+        {
+            byte[] bytes = new byte[20];
+            using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(bytes);
+            return Convert.ToBase64String(bytes);
+        }
+    }
+}

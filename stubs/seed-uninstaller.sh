@@ -1,0 +1,26 @@
+#!/bin/bash
+# Seeds what a Windows host holds for the uninstaller (006): the vendor's installer tool (stand-in
+# stubs/mcinst/mcinst.exe) installed under $WINHOST_DIR/ZenleRen/Agent and named by HKLM
+# SOFTWARE\ZenleRen\Agent InstallPath, and the installer's HKLM SOFTWARE\TrueKey\Params (DistinctId,
+# p, AffId). The YAP install path (InstallInfo) is seed-windows-host.sh's. Idempotent; the seed owns
+# the values.xml of the keys it writes.
+# Usage: seed-uninstaller.sh  (env: WINHOST_DIR, MONO_REGISTRY_PATH)
+set -e
+here=$(cd "$(dirname "$0")" && pwd)
+agent=${WINHOST_DIR:-/var/lib/winhost}/ZenleRen/Agent
+hklm=${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine
+mid=$(cat /etc/machine-id 2>/dev/null || uname -n | md5sum)
+
+# key <key dir under HKLM> name=value... : REG_SZ values, written in Mono's values.xml form
+key() {
+    local d="$hklm/$1" kv; shift
+    mkdir -p "$d"
+    { echo "<values>"
+      for kv in "$@"; do printf '<value name="%s"\ntype="string">%s</value>\n' "${kv%%=*}" "${kv#*=}"; done
+      echo "</values>"; } > "$d/values.xml.tmp"
+    mv "$d/values.xml.tmp" "$d/values.xml"
+}
+
+install -D -m 755 "$here/mcinst/mcinst.exe" "$agent/mcinst.exe"
+key software/zenleren/agent "InstallPath=$agent/mcinst.exe"
+key software/truekey/params "DistinctId=INST:${mid:0:8}-${mid:8:4}-${mid:12:4}-${mid:16:4}-${mid:20:12}" p=tk_desktop_silent AffId=1265

@@ -111,7 +111,8 @@ INSERT OR IGNORE INTO ServiceInfo(Key, Value) VALUES('SPOOFING', @p0), ('SPOOFIN
             var cmd = new SQLiteCommand(sql, Open());
             for (int i = 0; i < args.Length; i++)
             {
-                cmd.Parameters.AddWithValue("@p" + i, args[i] ?? DBNull.Value);
+                // Template ids are uint; the library would bind them as (signed) Int32.
+                cmd.Parameters.AddWithValue("@p" + i, args[i] is uint ? (long)(uint)args[i] : args[i] ?? DBNull.Value);
             }
             return cmd;
         }

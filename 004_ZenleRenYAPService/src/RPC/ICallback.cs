@@ -14,11 +14,12 @@ namespace ZenleRen.YAP.Service.RPC
         START_OBFUSCATED_DOTS_PREVIEW = 7,
         START_OPERATION = 8,
         STOP_OPERATION = 9,
-        START_ENROLL_PREVIEW = 10,
-        STOP_ENROLL_PREVIEW = 11,
-        ASYNC_CREATE_TEMPLATE = 12,
-        ASYNC_ENROLL_USER = 13,
-        START_ENDROLL_THROUGH_CLAIM_TOKEN = 14
+        // The local enroll dispatcher's names for the values clients send.
+        START_ENROLL_PREVIEW = START_PREVIEW,
+        STOP_ENROLL_PREVIEW = STOP_PREVIEW,
+        ASYNC_CREATE_TEMPLATE = CREATE_TEMPLATE,
+        ASYNC_ENROLL_USER = ENROLL,
+        START_ENDROLL_THROUGH_CLAIM_TOKEN = START_OBFUSCATED_PREVIEW
     }
     public enum PreviewTypes
     {

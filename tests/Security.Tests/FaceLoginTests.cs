@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Microsoft.Win32;
+using NLog;
+using NLog.Config;
+using NLog.Targets;
+using Xunit;
+using ZenleRen.YAP.SDKLibAdapter;
+using ZenleRen.YAP.Service.BaseObjects;
+using ZenleRen.YAP.Service.Core;
+
+namespace Security.Tests
+{
+    /// The FaceLogin SDK against the in-process service: the sync program's job (001) and the login
+    /// window's local jobs as 005 calls them.
+    [Collection("Service")]
+    public class FaceLoginTests
+    {
+        readonly ServiceFixture service;
+
+        public FaceLoginTests(ServiceFixture service) { this.service = service; }
+
+        /// Runs 001's Main in this process and returns what it logged.
+        static string RunSyncProgram()
+        {
+            var log = new MemoryTarget { Layout = "${message}" };
+            var rule = new LoggingRule("Zenleren.Yap.Sync.*", LogLevel.Trace, log);
+            LoggingConfiguration config = LogManager.Configuration ?? new LoggingConfiguration();
+            config.LoggingRules.Add(rule);
+            LogManager.Configuration = config;
+            try
+            {
+                Assembly.Load("ZenlerenYapSync").GetType("Zenleren.Yap.Sync.Program")
+                    .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            }
+            finally
+            {
+                config.LoggingRules.Remove(rule);
+                LogManager.ReconfigExistingLoggers();
+            }
+            return string.Join("\n", log.Logs);
+        }
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void SyncProgramSyncsTheCloudUsersThroughTheService()
+        {
+            string users = Path.GetTempFileName(), email = "sync-" + Guid.NewGuid().ToString("N") + "@example.org";
+            File.WriteAllText(users, "{\"Profiles\": [{\"ProfileUId\": \"p1\", \"Email\": \"" + email + "\", \"FirstName\": \"Ada\"}]," +
+                " \"Subscriptions\": [{\"ProfileSubId\": 1, \"ProfileUid\": \"p1\", \"SubKey\": \"s1\", \"pkgName\": \"desktop\"}]}");
+            int port = FreePort();
+            string ca = Environment.GetEnvironmentVariable("CLOUD_DIR") ?? Path.Combine(Environment.GetEnvironmentVariable("WINHOST_DIR") ?? "/var/lib/winhost", "cloud");
+            var cloud = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --ca \"{2}\" --users \"{3}\"",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CloudServer.exe"), port, ca, users)) { UseShellExecute = false, RedirectStandardOutput = true });
+            var output = new BlockingCollection<string>();
+            cloud.OutputDataReceived += (s, e) => { if (e.Data != null) output.Add(e.Data); };
+            cloud.BeginOutputReadLine();
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            try
+            {
+                string line;
+                Assert.True(output.TryTake(out line, 30000), "the cloud stand-in did not start");
+                // The host's proxy setting points the service at the stand-in; the device enrolls as at service start.
+                WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
+                Assert.True(RemoteOperationsManager.Instance.IsReadyForOperations() || RemoteOperationsManager.Instance.ReStartSync());
+
+                Assert.Contains("Remote Users Sync : " + YAPServiceAPIErrorCode.SUCCESS, RunSyncProgram());
+                Assert.Contains(McBioDBService.GetDefaultDAO("").GetRemoteUsers(), u => u.Email == email);
+                while (!line.Contains("/sp/profile/v1/us -> 200")) Assert.True(output.TryTake(out line, 5000), "the stand-in logged no users sync");
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                cloud.Kill();
+                cloud.WaitForExit(5000);
+                File.Delete(users);
+            }
+        }
+
+        [Fact]
+        public void SyncProgramLogsTheFailureWhenTheServiceIsDown()
+        {
+            const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TrueKey";
+            Registry.SetValue(key, "tpp", FreePort().ToString());
+            try
+            {
+                Assert.Contains("Remote Users Sync : " + YAPServiceAPIErrorCode.NOT_INITIALIZED, RunSyncProgram());
+            }
+            finally
+            {
+                Registry.SetValue(key, "tpp", service.Port.ToString());
+            }
+        }
+
+        /// A FaceLogin connected as the login window connects it, with its events queued by name.
+        sealed class Login : IDisposable
+        {
+            public readonly FaceLogin Sdk = new FaceLogin();
+            readonly BlockingCollection<Tuple<string, object>> got = new BlockingCollection<Tuple<string, object>>();
+
+            public Login()
+            {
+                Sdk.OnGetWindowsUsers += u => got.Add(Tuple.Create("users", (object)u));
+                Sdk.OnGetWindowsUsersError += e => got.Add(Tuple.Create("users error", (object)e));
+                Sdk.OnLocalCreateTemplate += f => got.Add(Tuple.Create("template", (object)f));
+                Sdk.OnLocalCreateTemplateError += e => got.Add(Tuple.Create("template error", (object)e));
+                Sdk.OnLocalEnroll += f => got.Add(Tuple.Create("enroll", (object)f));
+                Sdk.OnLocalEnrollError += e => got.Add(Tuple.Create("enroll error", (object)e));
+                Sdk.OnLocalMatch += f => got.Add(Tuple.Create("match", (object)f));
+                Sdk.OnLocalMatchError += e => got.Add(Tuple.Create("match error", (object)e));
+                Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, Sdk.Init(YAPClientType.FACE_LOGIN));
+            }
+
+            /// The next event, within a few seconds, as "name" and its argument.
+            public Tuple<string, object> Next(int ms = 10000)
+            {
+                Tuple<string, object> e;
+                return got.TryTake(out e, ms) ? e : null;
+            }
+
+            public void Dispose() { Sdk.Dispose(); }
+        }
+
+        [Fact]
+        public void InitConnectsToTheReadyServiceAndWindowsUsersStayUnlisted()
+        {
+            using (var login = new Login())
+            {
+                var status = new InitStatus();
+                Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.IsAlive(status));
+                Assert.True(status.IsReadyForLocalOperations);
+                // Mono has no AccountManagement: the service logs the failure and sends the client nothing.
+                Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.GetWindowsUsers());
+                Assert.Null(login.Next(2000));
+            }
+        }
+
+        [Fact]
+        public void FaceIsEnrolledForTheWindowsUserAndMatchedToItsCredential()
+        {
+            string user = Environment.UserName, domain = Environment.MachineName.Split('.')[0].ToUpperInvariant();
+            Environment.SetEnvironmentVariable("BCA_SUBJECT", "2");
+            try
+            {
+                using (var login = new Login())
+                {
+                    Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.LocalCreateTemplate());
+                    Assert.Equal("template", login.Next()?.Item1);
+                    Assert.False(login.Sdk.IsWindowsUserValid(new Credential { Domain = domain, UserName = user, Password = "wrong" }));
+                    var credential = new Credential { Domain = domain, UserName = user, Password = "winhost-pass" };
+                    Assert.True(login.Sdk.IsWindowsUserValid(credential));
+                    credential.Email = user + "@example.org";
+                    Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.LocalEnroll(credential));
+                    Assert.Equal("enroll", login.Next()?.Item1);
+
+                    Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.LocalMatch(Livenesstype.NONE));
+                    Tuple<string, object> match = login.Next();
+                    Assert.Equal("match", match?.Item1);
+                    Assert.Equal(user, ((LocalMatchFeedback)match.Item2).CredentialData.UserName);
+                    Assert.Equal("winhost-pass", ((LocalMatchFeedback)match.Item2).CredentialData.Password);
+
+                    // Another face: the engine's no-match error comes back as the match error event.
+                    Environment.SetEnvironmentVariable("BCA_SUBJECT", "5");
+                    Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.LocalMatch(Livenesstype.NONE));
+                    Tuple<string, object> error = login.Next();
+                    Assert.Equal("match error", error?.Item1);
+                    Assert.Equal(5677, ((ERROR)error.Item2).code);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BCA_SUBJECT", "1");
+            }
+        }
+    }
+}

@@ -229,7 +229,7 @@ namespace Thrift.Transport
             {
                 return new TSocket(server.AcceptTcpClient());
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 throw new TTransportException(closed ? TTransportException.ExceptionType.Interrupted : TTransportException.ExceptionType.Unknown, ex.Message);
             }

@@ -1,5 +1,5 @@
 // Stand-in for the shared security library (managed wrapper over the native vault DLL) that the
-// service and the UI link: ISecurityLogger, SecurityLogger and WrapperToUnmanagedVaultDLL. The
+// service and the UI link (WrapperToUnmanagedVaultDLL). The
 // vault is a file of named entries under CommonApplicationData; values are AES-encrypted with the
 // per-machine key kept there, and executables are verified against a trust list file it keeps
 // (SHA-256 of the file, one hex hash per line).
@@ -12,20 +12,6 @@ using System.Text;
 
 namespace ZenleRen.YAP.Security
 {
-    public interface ISecurityLogger
-    {
-        void Info(string message);
-        void Error(string message);
-    }
-
-    public class SecurityLogger : ISecurityLogger
-    {
-        private readonly NLog.Logger _logger;
-        public SecurityLogger(NLog.Logger logger) { _logger = logger; }
-        public void Info(string message) { _logger.Info(message); }
-        public void Error(string message) { _logger.Error(message); }
-    }
-
     public class WrapperToUnmanagedVaultDLL
     {
         public static readonly string VaultDirectory = Path.Combine(

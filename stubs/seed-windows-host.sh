@@ -54,4 +54,7 @@ mkdir -p "$(dirname "$trust")"
 hash=$(sha256sum "$(readlink -f "$(command -v mono)")" | cut -d' ' -f1)
 grep -qix "$hash" "$trust" 2>/dev/null || echo "$hash" >> "$trust"
 
+# Install data in the service's database (as the user the service runs as; XDG_DATA_HOME moves it).
+[ -f "$install/ZenleRenYAPService.exe" ] && (cd "$install" && csharp -r:ZenleRenYAPService.exe "$here/seed-settings.csx" >&2)
+
 "$here/seed-cloud.sh"

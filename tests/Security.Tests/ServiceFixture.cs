@@ -9,8 +9,6 @@ using Thrift.Transport;
 using Xunit;
 using ZenleRen.YAP.Service;
 using ZenleRen.YAP.Service.BaseObjects;
-using ZenleRen.YAP.Service.Data;
-using ZenleRen.YAP.Service.Data.DTO;
 using ZenleRen.YAP.Service.RPC;
 
 namespace Security.Tests
@@ -20,7 +18,7 @@ namespace Security.Tests
     public class ServiceFixture : IDisposable
     {
         const string Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TrueKey\";
-        /// The match session time (ms) the service reads from its local settings.
+        /// The match session time (ms) the service reads from its local settings; the seed step gives it a default row.
         public const string MatchTimeout = "OS_LOGIN_T3_TOTAL_MATCH_SESSION_TIMEOUT";
         readonly Service service;
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "service-tests-" + Guid.NewGuid().ToString("N"));
@@ -28,6 +26,10 @@ namespace Security.Tests
 
         public ServiceFixture()
         {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir); // the service's database, seeded below
+            Environment.SetEnvironmentVariable("BCA_DATA_DIR", Path.Combine(DataDir, "bca"));
+            Environment.SetEnvironmentVariable("BCA_CAMERAS", "synthetic-camera-0");
+            Environment.SetEnvironmentVariable("BCA_SUBJECT", "1");
             string bin = AppDomain.CurrentDomain.BaseDirectory, root = bin;
             while (!File.Exists(Path.Combine(root, "stubs", "seed-windows-host.sh"))) root = Path.GetDirectoryName(root);
             var seed = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(root, "stubs", "seed-windows-host.sh") + "\" \"" + bin + "\"")
@@ -38,14 +40,6 @@ namespace Security.Tests
             seed.WaitForExit();
             if (seed.ExitCode != 0) throw new InvalidOperationException("seed step failed");
 
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir); // the service's database
-            Environment.SetEnvironmentVariable("BCA_DATA_DIR", Path.Combine(DataDir, "bca"));
-            Environment.SetEnvironmentVariable("BCA_CAMERAS", "synthetic-camera-0");
-            Environment.SetEnvironmentVariable("BCA_SUBJECT", "1");
-            // The settings' defaults are install data (nothing in the service writes them).
-            var encryptor = new DataEncryptor();
-            McBioDBService.GetDefaultDAO().CreateNewLocalDefaultSetting(new LocalDefaultSetting
-                { id = MatchTimeout, value = encryptor.Encrypt("3000"), available_values = encryptor.Encrypt("1000|30000") });
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\TrueKey")) k.DeleteValue("tpp", false);
 
             service = new Service();

@@ -168,10 +168,10 @@ namespace ZenleRen.YAP.SDKLibAdapter
 
     public class WindowsUser
     {
-        public string UserName;
-        public string Domain;
-        public byte[] Picture;
-        public bool IsEnrolled;
+        public string UserName { get; set; }
+        public string Domain { get; set; }
+        public byte[] Picture { get; set; }
+        public bool IsEnrolled { get; set; }
     }
 
     public class WindowsUsersContainer

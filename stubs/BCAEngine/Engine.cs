@@ -187,7 +187,6 @@ namespace BCAEngine
         internal readonly List<Policy> Policies = new List<Policy>();
         internal FACTOR_ID_UAS Factor;
         internal AUTH_CONFIDENCE_LEVEL Level = AUTH_CONFIDENCE_LEVEL.AUTH_CONFIDENCE_LEVEL_INVALID;
-        internal ulong Time;
 
         internal UserPolicies(Engine e, string user) { engine = e; User = user; }
 
@@ -207,7 +206,6 @@ namespace BCAEngine
                 throw Engine.Error(Engine.BadAuthToken, "Invalid authentication token");
             Factor = (FACTOR_ID_UAS)token[0];
             Level = (AUTH_CONFIDENCE_LEVEL)Math.Min((int)token[1], (int)AUTH_CONFIDENCE_LEVEL.AUTH_CONFIDENCE_LEVEL_HIGH);
-            Time = BitConverter.ToUInt64(token, 2);
         }
 
         /// LOW, MEDIUM and HIGH (1 to 3) map in order onto the MED_LOW, MED_HIGH and HIGH states.

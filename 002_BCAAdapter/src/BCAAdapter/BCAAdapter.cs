@@ -377,8 +377,8 @@ namespace BCAAdapter
         BCA_POLICY_STATE_DEVICE_LIKELY_WITH_PERSON = 0x00000080,
         /// The device is likely with the user                    
         BCA_POLICY_STATE_DEVICE_NOT_REGISTERED = 0x00000100,
-        BCA_POLICY_STATE_SATISFIED = 0x00000200,
         /// The device is not registered                                                
+        BCA_POLICY_STATE_SATISFIED = 0x00000200,
         BCA_POLICY_STATE_ACTION_REQUIRED = 0x80000000,
         /// Action required This flag should be applied along with other policy state.     
     };

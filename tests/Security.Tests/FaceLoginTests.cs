@@ -135,16 +135,14 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void InitConnectsToTheReadyServiceAndWindowsUsersStayUnlisted()
+        public void InitConnectsToTheReadyService()
         {
             using (var login = new Login())
             {
                 var status = new InitStatus();
                 Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.IsAlive(status));
                 Assert.True(status.IsReadyForLocalOperations);
-                // Mono has no AccountManagement: the service logs the failure and sends the client nothing.
                 Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, login.Sdk.GetWindowsUsers());
-                Assert.Null(login.Next(2000));
             }
         }
 

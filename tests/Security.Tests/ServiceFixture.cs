@@ -37,8 +37,7 @@ namespace Security.Tests
             string line;
             while ((line = seed.StandardOutput.ReadLine()) != null)
                 if (line.Contains("=")) Environment.SetEnvironmentVariable(line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1));
-            seed.WaitForExit();
-            if (seed.ExitCode != 0) throw new InvalidOperationException("seed step failed");
+            if (!seed.WaitForExit(120000) || seed.ExitCode != 0) throw new InvalidOperationException("seed step failed");
 
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\TrueKey")) k.DeleteValue("tpp", false);
 

@@ -27,7 +27,7 @@ public class UninstallerTests
         while (!File.Exists(Path.Combine(dir, "stubs", "seed-uninstaller.sh"))) dir = Path.GetDirectoryName(dir);
         using (var seed = Process.Start(new ProcessStartInfo("bash", "stubs/seed-uninstaller.sh") { WorkingDirectory = dir, UseShellExecute = false }))
         {
-            seed.WaitForExit();
+            Assert.True(seed.WaitForExit(60000));
             Assert.Equal(0, seed.ExitCode);
         }
     }
@@ -35,14 +35,10 @@ public class UninstallerTests
     [Fact]
     public void SilentRun_UninstallsTheComponentsInOrder()
     {
-        bool success = UninstallerCommand.Execute();
-        if (success) RegistryHelper.GetInstance().SetRestartingPendingValue(true);
-
-        Assert.True(success);
+        Assert.True(UninstallerCommand.Execute());
         string args = "/uninstall /WorkingDir=" + Path.Combine(RegistryHelper.GetInstance().GetInstallationPath(), @"Uninstall\INF") + " ";
         Assert.Equal(new[] { "vs2013redist.inf", "net45.inf", "sgx.inf", "vs2013redist_mmi.inf", "net45_mmi.inf", "sgx_mmi.inf", "mtkli.inf" }.Select(inf => args + inf),
             File.ReadAllLines(Log));
-        Assert.Equal(1, Registry.LocalMachine.OpenSubKey(@"SOFTWARE\TrueKey\InstallInfo").GetValue("RestartingPending"));
     }
 
     // No installer tool where the registry points: nothing runs and the run fails (/silent exits 42).
@@ -50,11 +46,7 @@ public class UninstallerTests
     public void SilentRun_FailsWithoutTheInstallerTool()
     {
         File.Delete((string)Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ZenleRen\Agent").GetValue("InstallPath"));
-        try
-        {
-            Assert.False(UninstallerCommand.Execute());
-            Assert.False(File.Exists(Log));
-        }
-        finally { Seed(); }
+        Assert.False(UninstallerCommand.Execute());
+        Assert.False(File.Exists(Log));
     }
 }

@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using Thrift.Protocol;
 using Thrift.Server;
 using Thrift.Transport;
 using ZenleRen.YAP.Service;
+using ZenleRen.YAP.Service.Common;
+using ZenleRen.YAP.Service.Data;
 using RPC = ZenleRen.YAP.Service.RPC;
 
 namespace ZenleRen.YAP.SDKLibAdapter
@@ -168,33 +167,13 @@ namespace ZenleRen.YAP.SDKLibAdapter
         }
 
         /// <summary>
-        /// The service has no call for this; the account is checked with a Windows logon, as the
-        /// service does. A logon refused only by an account restriction (1327) still proves the
-        /// password.
+        /// The service has no call for this; the account is checked with a Windows logon by the
+        /// service's own helper.
         /// </summary>
         public bool IsWindowsUserValid(Credential credential)
         {
-            try
-            {
-                IntPtr token;
-                if (LogonUser(credential.UserName, credential.Domain, credential.Password, 2, 0, out token))
-                {
-                    CloseHandle(token);
-                    return true;
-                }
-                return System.Runtime.InteropServices.Marshal.GetLastWin32Error() == 1327;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return WindowsAccountHelper.isValidWindowsAccount(credential.Domain, credential.UserName, credential.Password);
         }
-
-        [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
-        private static extern bool LogonUser(string lpszUsername, string lpszDomain, string lpszPassword, int dwLogonType, int dwLogonProvider, out IntPtr phToken);
-
-        [DllImport("kernel32.dll")]
-        private static extern bool CloseHandle(IntPtr handle);
 
         /// <summary>
         /// Runs one call on the service connection: true is SUCCESS, false or a service error is
@@ -230,12 +209,12 @@ namespace ZenleRen.YAP.SDKLibAdapter
         /// </summary>
         internal static byte[] Protect(string text)
         {
-            return text == null ? null : ProtectedData.Protect(Encoding.Unicode.GetBytes(text), null, DataProtectionScope.CurrentUser);
+            return text == null ? null : new DataEncryptor().Encrypt(text);
         }
 
         internal static string Unprotect(byte[] data)
         {
-            return data == null ? null : Encoding.Unicode.GetString(ProtectedData.Unprotect(data, null, DataProtectionScope.CurrentUser));
+            return data == null ? null : new DataEncryptor().DecryptToString(data);
         }
 
         private static RPC.Credential ToRPC(Credential c)

@@ -42,7 +42,6 @@ namespace ZenleRen.MCSP
                 {
                     ["application_id"] = appId,
                     ["deviceid"] = deviceId,
-                    ["profile_status"] = "active",
                     ["urls"] = JArray.Parse(key.GetValue("urls") as string ?? "[]"),
                     ["ProvisionID"] = key.GetValue("ProvisionID") as string
                 };

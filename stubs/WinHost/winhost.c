@@ -126,11 +126,6 @@ BOOL GetNamedPipeClientProcessId(void *pipe, uint32_t *pid)
 /* Only the delete-at-reboot form is used: it is recorded as Windows records it, for the next boot. */
 BOOL MoveFileExA(const char *from, const char *to, DWORD flags)
 {
-    if (!(flags & 4)) {
-        if (to && rename(from, to) == 0) return 1;
-        errno = 5; /* ERROR_ACCESS_DENIED */
-        return 0;
-    }
     char path[4096];
     snprintf(path, sizeof path, "%s/pending-file-operations", env_or("WINHOST_DIR", "/var/lib/winhost"));
     FILE *f = fopen(path, "a");

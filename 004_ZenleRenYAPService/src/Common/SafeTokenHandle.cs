@@ -1,5 +1,3 @@
-using System;
-using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
 
 namespace ZenleRen.YAP.Service.Common
@@ -11,12 +9,9 @@ namespace ZenleRen.YAP.Service.Common
     {
         private SafeTokenHandle() : base(true) { }
 
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool CloseHandle(IntPtr handle);
-
         protected override bool ReleaseHandle()
         {
-            return CloseHandle(handle);
+            return WindowsAccountHelper.CloseHandle(handle);
         }
     }
 }

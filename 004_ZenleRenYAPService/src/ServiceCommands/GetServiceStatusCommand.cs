@@ -23,7 +23,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 {
                     status = YAPServiceStatusCode.NOT_INSTALLED;
                 }
-                else if (!LocalOperationsManager.Instance.IsBCAServiceReady() && !RemoteOperationsManager.Instance.IsReadyForOperations())
+                else if (!LocalOperationsManager.Instance.IsBCAServiceReady())
                 {
                     status = YAPServiceStatusCode.NOT_AVAILABLE;
                 }

@@ -1,4 +1,3 @@
-using System.IO.Pipes;
 using Thrift.Transport;
 
 namespace ZenleRen.YAP.Service.ThriftExt
@@ -12,12 +11,6 @@ namespace ZenleRen.YAP.Service.ThriftExt
     {
         public NamedPipeServerTransportEx(string pipeName) : base(pipeName)
         {
-        }
-
-        protected override NamedPipeServerStream CreatePipeStream(string pipeName)
-        {
-            return new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances,
-                PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
         }
     }
 }

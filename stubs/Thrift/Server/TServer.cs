@@ -28,7 +28,6 @@ namespace Thrift.Server
         }
 
         public void setEventHandler(TServerEventHandler seh) { serverEventHandler = seh; }
-        public TServerEventHandler getEventHandler() { return serverEventHandler; }
 
         public abstract void Serve();
         public abstract void Stop();

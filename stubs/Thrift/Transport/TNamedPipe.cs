@@ -1,4 +1,4 @@
-// Stand-in for the synchronous Apache Thrift C# library: named-pipe server and client transports (byte mode).
+// Stand-in for the synchronous Apache Thrift C# library: named-pipe server transport (byte mode).
 using System;
 using System.IO.Pipes;
 
@@ -91,42 +91,6 @@ namespace Thrift.Transport
                 stream = null;
                 if (s != null) s.Dispose();
             }
-        }
-    }
-
-    public class TNamedPipeClientTransport : TStreamTransport
-    {
-        private readonly string serverName;
-        private readonly string pipeName;
-        private readonly int timeout;
-        private NamedPipeClientStream client;
-
-        public TNamedPipeClientTransport(string pipe) : this(".", pipe) { }
-
-        public TNamedPipeClientTransport(string server, string pipe, int timeout = 30000)
-        {
-            serverName = string.IsNullOrEmpty(server) ? "." : server;
-            pipeName = pipe;
-            this.timeout = timeout;
-        }
-
-        public override bool IsOpen { get { return client != null && client.IsConnected; } }
-
-        public override void Open()
-        {
-            if (IsOpen) throw new TTransportException(TTransportException.ExceptionType.AlreadyOpen, "Pipe already open");
-            Close();
-            client = new NamedPipeClientStream(serverName, pipeName, PipeDirection.InOut, PipeOptions.None);
-            client.Connect(timeout);
-            SetStreams(client, client);
-        }
-
-        public override void Close()
-        {
-            base.Close();
-            NamedPipeClientStream c = client;
-            client = null;
-            if (c != null) c.Dispose();
         }
     }
 }

@@ -155,8 +155,6 @@ namespace Thrift.Transport
         }
 
         public TcpClient TcpClient { get { return client; } }
-        public string Host { get { return host; } }
-        public int Port { get { return port; } }
 
         public override bool IsOpen { get { return client != null && client.Connected; } }
 
@@ -205,10 +203,6 @@ namespace Thrift.Transport
         {
             server = listener;
         }
-
-        public TServerSocket(int port) : this(new TcpListener(IPAddress.Loopback, port)) { }
-
-        public TcpListener TcpListener { get { return server; } }
 
         public override void Listen()
         {

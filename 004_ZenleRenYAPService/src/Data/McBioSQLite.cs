@@ -450,7 +450,7 @@ INSERT OR IGNORE INTO ServiceInfo(Key, Value) VALUES('SPOOFING', @p0), ('SPOOFIN
                     {
                         return 0;
                     }
-                    Exec("DELETE FROM Templates WHERE Id = @p0", templateId);
+                    RemoveTemplateFromDB(templateId);
                     return 1;
                 }
             }

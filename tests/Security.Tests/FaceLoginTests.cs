@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Microsoft.Win32;
 using NLog;
@@ -46,55 +42,19 @@ namespace Security.Tests
             return string.Join("\n", log.Logs);
         }
 
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         [Fact]
         public void SyncProgramSyncsTheCloudUsersThroughTheService()
         {
-            string users = Path.GetTempFileName(), email = "sync-" + Guid.NewGuid().ToString("N") + "@example.org";
-            File.WriteAllText(users, "{\"Profiles\": [{\"ProfileUId\": \"p1\", \"Email\": \"" + email + "\", \"FirstName\": \"Ada\"}]," +
-                " \"Subscriptions\": [{\"ProfileSubId\": 1, \"ProfileUid\": \"p1\", \"SubKey\": \"s1\", \"pkgName\": \"desktop\"}]}");
-            int port = FreePort();
-            string ca = Environment.GetEnvironmentVariable("CLOUD_DIR") ?? Path.Combine(Environment.GetEnvironmentVariable("WINHOST_DIR") ?? "/var/lib/winhost", "cloud");
-            var cloud = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --ca \"{2}\" --users \"{3}\"",
-                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CloudServer.exe"), port, ca, users)) { UseShellExecute = false, RedirectStandardOutput = true });
-            var output = new BlockingCollection<string>();
-            cloud.OutputDataReceived += (s, e) => { if (e.Data != null) output.Add(e.Data); };
-            cloud.BeginOutputReadLine();
-            IWebProxy proxy = WebRequest.DefaultWebProxy;
-            try
-            {
-                string line;
-                Assert.True(output.TryTake(out line, 30000), "the cloud stand-in did not start");
-                // The host's proxy setting points the service at the stand-in; the device enrolls as at service start.
-                WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
-                Assert.True(RemoteOperationsManager.Instance.IsReadyForOperations() || RemoteOperationsManager.Instance.ReStartSync());
-
-                Assert.Contains("Remote Users Sync : " + YAPServiceAPIErrorCode.SUCCESS, RunSyncProgram());
-                Assert.Contains(McBioDBService.GetDefaultDAO("").GetRemoteUsers(), u => u.Email == email);
-                while (!line.Contains("/sp/profile/v1/us -> 200")) Assert.True(output.TryTake(out line, 5000), "the stand-in logged no users sync");
-            }
-            finally
-            {
-                WebRequest.DefaultWebProxy = proxy;
-                cloud.Kill();
-                cloud.WaitForExit(5000);
-                File.Delete(users);
-            }
+            Assert.Contains("Remote Users Sync : " + YAPServiceAPIErrorCode.SUCCESS, RunSyncProgram());
+            Assert.Contains(McBioDBService.GetDefaultDAO("").GetRemoteUsers(), u => u.Email == service.Email);
+            Assert.True(service.CloudSaw("/sp/profile/v1/us -> 200"), "the stand-in logged no users sync");
         }
 
         [Fact]
         public void SyncProgramLogsTheFailureWhenTheServiceIsDown()
         {
             const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TrueKey";
-            Registry.SetValue(key, "tpp", FreePort().ToString());
+            Registry.SetValue(key, "tpp", ServiceFixture.FreePort().ToString());
             try
             {
                 Assert.Contains("Remote Users Sync : " + YAPServiceAPIErrorCode.NOT_INITIALIZED, RunSyncProgram());

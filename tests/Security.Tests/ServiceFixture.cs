@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Win32;
@@ -9,19 +12,25 @@ using Thrift.Transport;
 using Xunit;
 using ZenleRen.YAP.Service;
 using ZenleRen.YAP.Service.BaseObjects;
+using ZenleRen.YAP.Service.Core;
 using ZenleRen.YAP.Service.RPC;
 
 namespace Security.Tests
 {
     /// The service started in this process as the service host starts it (OnStart), after the seed
-    /// step, on the engine stand-in with a camera showing face 1; its data goes to a temp dir.
+    /// step, on the engine stand-in with a camera showing face 1; its data goes to a temp dir. The cloud
+    /// stand-in runs first, as the service's web proxy, with one profile (Email) in its users file.
     public class ServiceFixture : IDisposable
     {
         const string Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\TrueKey\";
         /// The match session time (ms) the service reads from its local settings; the seed step gives it a default row.
         public const string MatchTimeout = "OS_LOGIN_T3_TOTAL_MATCH_SESSION_TIMEOUT";
         readonly Service service;
+        readonly Process cloud;
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "service-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly string CloudUsers, Email = Environment.UserName + "@example.org";
+        /// What the cloud stand-in prints: one line per request, "METHOD host/path -> status".
+        public readonly BlockingCollection<string> CloudLog = new BlockingCollection<string>();
         public int Port { get; private set; }
 
         public ServiceFixture()
@@ -30,6 +39,8 @@ namespace Security.Tests
             Environment.SetEnvironmentVariable("BCA_DATA_DIR", Path.Combine(DataDir, "bca"));
             Environment.SetEnvironmentVariable("BCA_CAMERAS", "synthetic-camera-0");
             Environment.SetEnvironmentVariable("BCA_SUBJECT", "1");
+            int cloudPort = FreePort();
+            Environment.SetEnvironmentVariable("CLOUD_PORT", cloudPort.ToString());
             string bin = AppDomain.CurrentDomain.BaseDirectory, root = bin;
             while (!File.Exists(Path.Combine(root, "stubs", "seed-windows-host.sh"))) root = Path.GetDirectoryName(root);
             var seed = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(root, "stubs", "seed-windows-host.sh") + "\" \"" + bin + "\"")
@@ -38,6 +49,18 @@ namespace Security.Tests
             while ((line = seed.StandardOutput.ReadLine()) != null)
                 if (line.Contains("=")) Environment.SetEnvironmentVariable(line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1));
             if (!seed.WaitForExit(120000) || seed.ExitCode != 0) throw new InvalidOperationException("seed step failed");
+
+            Directory.CreateDirectory(DataDir);
+            CloudUsers = Path.Combine(DataDir, "users.json");
+            File.WriteAllText(CloudUsers, "{\"Profiles\": [{\"ProfileUId\": \"p1\", \"Email\": \"" + Email + "\", \"FirstName\": \"Ada\"}]," +
+                " \"Subscriptions\": [{\"ProfileSubId\": 1, \"ProfileUid\": \"p1\", \"SubKey\": \"s1\", \"pkgName\": \"desktop\"}]}");
+            string ca = Environment.GetEnvironmentVariable("CLOUD_DIR") ?? Path.Combine(Environment.GetEnvironmentVariable("WINHOST_DIR") ?? "/var/lib/winhost", "cloud");
+            cloud = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --ca \"{2}\" --users \"{3}\"",
+                Path.Combine(bin, "CloudServer.exe"), cloudPort, ca, CloudUsers)) { UseShellExecute = false, RedirectStandardOutput = true });
+            cloud.OutputDataReceived += (s, e) => { if (e.Data != null) CloudLog.Add(e.Data); };
+            cloud.BeginOutputReadLine();
+            CloudSaw("Cloud stand-in on", 30000);
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", cloudPort); // the host's proxy setting, as http_proxy gives it
 
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\TrueKey")) k.DeleteValue("tpp", false);
 
@@ -59,11 +82,34 @@ namespace Security.Tests
                 }
                 catch (Exception) { }
             }
+            // The device enrolls with the cloud as the service starts; wait for it.
+            if (!RemoteOperationsManager.Instance.IsReadyForOperations() && !RemoteOperationsManager.Instance.ReStartSync())
+                throw new InvalidOperationException("the device did not enroll with the cloud stand-in");
+        }
+
+        /// Skips the cloud stand-in's lines up to one that contains text; false when none comes in time.
+        public bool CloudSaw(string text, int ms = 10000)
+        {
+            string line;
+            for (var until = DateTime.UtcNow.AddMilliseconds(ms); CloudLog.TryTake(out line, Math.Max(0, (int)(until - DateTime.UtcNow).TotalMilliseconds));)
+                if (line.Contains(text)) return true;
+            return false;
+        }
+
+        public static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         public void Dispose()
         {
             typeof(Service).GetMethod("OnStop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(service, null);
+            cloud.Kill();
+            cloud.WaitForExit(5000);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
             try { Directory.Delete(DataDir, true); } catch (IOException) { }
         }

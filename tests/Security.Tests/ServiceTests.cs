@@ -1,12 +1,6 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
-using Thrift.Protocol;
-using Thrift.Server;
-using Thrift.Transport;
 using Xunit;
 using ZenleRen.YAP.Service.BaseObjects;
 using ZenleRen.YAP.Service.Data;
@@ -22,59 +16,6 @@ namespace Security.Tests
 
         public ServiceTests(ServiceFixture service) { this.service = service; }
 
-        /// A client as the SDK is one: a YAPClientAPI server on a loopback port, registered with the service.
-        sealed class Client : YAPClientAPI.Iface, IDisposable
-        {
-            public readonly YAPServiceAPI.Client Api;
-            public readonly int Id, Port;
-            readonly BlockingCollection<object> got = new BlockingCollection<object>();
-            readonly TServer server;
-            readonly TSocket transport;
-
-            public Client(int servicePort)
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                server = new TThreadPoolServer(new YAPClientAPI.Processor(this), new TServerSocket(listener));
-                new Thread(server.Serve) { IsBackground = true }.Start();
-                transport = new TSocket(IPAddress.Loopback.ToString(), servicePort);
-                transport.Open();
-                transport.TcpClient.ReceiveTimeout = 15000; // a hung call fails instead of hanging the suite
-                Api = new YAPServiceAPI.Client(new TBinaryProtocol(transport));
-                Id = Api.RegisterClient(new YAPClient { Type = YAPClientType.YAP_DESKTOP_CLIENT, ClientName = "tests", Port = Port, WindowsUserId = Environment.UserName });
-            }
-
-            /// The next callback of type T (others are skipped), within a few seconds.
-            public T Next<T>(int ms = 5000)
-            {
-                object o;
-                for (var until = DateTime.UtcNow.AddMilliseconds(ms); got.TryTake(out o, Math.Max(0, (int)(until - DateTime.UtcNow).TotalMilliseconds));)
-                    if (o is T) return (T)o;
-                throw new TimeoutException("no " + typeof(T).Name);
-            }
-
-            public void Drain() { object o; while (got.TryTake(out o)) { } }
-
-            public bool SetStreamFrame(Frame frame) { got.Add(frame); return true; }
-            public bool SetLocalMatchFeedback(LocalMatchFeedback feedback) { got.Add(feedback); return true; }
-            public bool SetLocalCreateTemplateFeedback(EnrollFeedback feedback) { got.Add(Tuple.Create("template", feedback.Feedback)); return true; }
-            public bool SetEnrollmentFeedback(EnrollFeedback feedback) { got.Add(feedback); return true; }
-            public bool SetProcessedFrames(List<ProcessedFrame> frames) { return true; }
-            public bool SetRemoteMatchFeedback(RemoteMatchFeedback feedback) { return true; }
-            public bool SetWindowsUsers(List<WindowsUser> windowsUsers) { return true; }
-            public bool Close() { return true; }
-            public bool SetHybridMatchFeedback(RemoteMatchFeedback feedback) { return true; }
-            public bool DeviceAuthenticated(string user, string proximityDevice) { return true; }
-
-            public void Dispose()
-            {
-                try { Api.UnregisterClient(Id); } catch (Exception) { }
-                transport.Close();
-                server.Stop();
-            }
-        }
-
         /// Credential texts travel as UTF-16 protected with DPAPI for the current user.
         static readonly DataEncryptor dpapi = new DataEncryptor();
         static byte[] Protect(string text) { return dpapi.Encrypt(text); }
@@ -83,7 +24,7 @@ namespace Security.Tests
         [Fact]
         public void ClientSessionEndsOnUnregisterAndUnknownIdsAreRefused()
         {
-            using (var client = new Client(service.Port))
+            using (var client = new ServiceClient(service.Port))
             {
                 var camera = new CameraInformation { Id = 0, VideoDeviceId = "synthetic-camera-0", IsSelected = true };
                 Assert.True(client.Api.SetVideoDeviceID(client.Id, camera));
@@ -96,7 +37,7 @@ namespace Security.Tests
         [Fact]
         public void ReportsItsStatus()
         {
-            using (var client = new Client(service.Port))
+            using (var client = new ServiceClient(service.Port))
             {
                 Assert.True(client.Api.IsAlive().IsReadyForLocalOperations);
                 YAPServiceStatus status = client.Api.GetYAPServiceStatus();
@@ -115,7 +56,7 @@ namespace Security.Tests
         [Fact]
         public void SelectsTheCameraAndItsIndicator()
         {
-            using (var client = new Client(service.Port))
+            using (var client = new ServiceClient(service.Port))
             {
                 CameraInformation camera = Assert.Single(client.Api.GetVideoDeviceIDs());
                 Assert.Equal("synthetic-camera-0", camera.VideoDeviceId);
@@ -130,7 +71,7 @@ namespace Security.Tests
         [Fact]
         public void PreviewStreamsFramesUntilStopped()
         {
-            using (var client = new Client(service.Port))
+            using (var client = new ServiceClient(service.Port))
             {
                 Assert.True(client.Api.AsyncStartPreview(client.Id));
                 Frame frame = client.Next<Frame>();
@@ -146,7 +87,7 @@ namespace Security.Tests
         [Fact]
         public void EnrolledFaceIsMatchedToItsCredential()
         {
-            using (var client = new Client(service.Port))
+            using (var client = new ServiceClient(service.Port))
             {
                 // This face is not enrolled: the engine's error, no templates at all (5675) or no match (5677).
                 int expected = McBioDBService.GetDefaultDAO().GetFaceTemplates().Count == 0 ? 5675 : 5677;
@@ -183,7 +124,7 @@ namespace Security.Tests
         [Fact]
         public void LocalSettingIsStoredAndReadBack()
         {
-            using (var client = new Client(service.Port))
+            using (var client = new ServiceClient(service.Port))
             {
                 var setting = new YAPLocalSetting { ID = ServiceFixture.MatchTimeout, Value = "4000", Display = "true", Supported = "true", Profile_id = "" };
                 Assert.True(client.Api.SetLocalSetting(client.Id, setting));

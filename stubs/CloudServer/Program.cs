@@ -95,9 +95,10 @@ namespace CloudServer
                             if ((n = stream.Read(body, read, body.Length - read)) == 0) throw new EndOfStreamException();
                         }
 
-                        string path = request[1].StartsWith("/") ? request[1] : new Uri(request[1]).AbsolutePath;
+                        var url = new Uri(request[1].StartsWith("/") ? "http://" + host + request[1] : request[1]);
+                        string path = url.AbsolutePath;
                         int status;
-                        byte[] answer = Encoding.UTF8.GetBytes(Routes.Answer(request[0], path, Encoding.UTF8.GetString(body), out status));
+                        byte[] answer = Encoding.UTF8.GetBytes(Routes.Answer(request[0], path, url.Query, headers, Encoding.UTF8.GetString(body), out status));
                         Console.WriteLine(request[0] + " " + (headers.TryGetValue("Host", out var h) ? h : host) + path + " -> " + status);
                         Write(stream, "HTTP/1.1 " + status + " " + (status == 200 ? "OK" : status == 404 ? "Not Found" : "Bad Request") +
                             "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: " + answer.Length + "\r\n\r\n");

@@ -8,6 +8,7 @@
 //   POST /sp/profile/v1/us  users sync: for an enrolled DeviceId, the stored profiles, subscriptions
 //                        and global settings; any other device is refused.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
@@ -20,7 +21,8 @@ namespace CloudServer
         internal static string UsersFile;
         private static readonly object locker = new object();
 
-        internal static string Answer(string method, string path, string body, out int status)
+        /// <summary>The answer to one request; query is the URL's query ("?..." or ""), headers by name.</summary>
+        internal static string Answer(string method, string path, string query, IDictionary<string, string> headers, string body, out int status)
         {
             status = 200;
             try

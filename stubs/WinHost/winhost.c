@@ -1,21 +1,28 @@
-/* Stand-in for the Windows DLLs the service P/Invokes (iphlpapi, kernel32, advapi32, wtsapi32),
+/* Stand-in for the Windows DLLs the service P/Invokes (iphlpapi, kernel32, advapi32, wtsapi32, userenv),
  * mapped by <dllmap> in ZenleRenYAPService.exe.config. Only the entry points on the service's job
  * paths, done in Linux terms: the TCP table from /proc/net/tcp, the pipe client from SO_PEERCRED,
  * sessions = the current user, LogonUser against the account file $WINHOST_DIR/accounts
- * ("DOMAIN\user:password" lines), and the registry read from Mono's emulated HKLM
- * ($MONO_REGISTRY_PATH or /etc/mono/registry, LocalMachine/<key dirs>/values.xml).
+ * ("DOMAIN\user:password" lines), the registry read from Mono's emulated HKLM
+ * ($MONO_REGISTRY_PATH or /etc/mono/registry, LocalMachine/<key dirs>/values.xml), and
+ * CreateProcessAsUser as fork/exec in the session (the current user), its exit code kept for
+ * GetExitCodeProcess.
  * Win32 last-error codes are passed back through errno, which Mono reads for SetLastError. */
 #define _GNU_SOURCE
 #include <ctype.h>
 #include <dirent.h>
 #include <errno.h>
+#include <fcntl.h>
+#include <pthread.h>
 #include <pwd.h>
+#include <signal.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 #include <sys/socket.h>
+#include <sys/wait.h>
 #include <unistd.h>
 
 typedef uint32_t DWORD;
@@ -106,11 +113,57 @@ static const char *current_user(void)
 #define TOKEN_BASE 0x7A000000u
 static uint32_t next_token = TOKEN_BASE;
 
+static int is_token(void *h) { return (uintptr_t)h >= TOKEN_BASE && (uintptr_t)h < TOKEN_BASE + 0x1000000u; }
+static void *new_handle(void) { return (void *)(uintptr_t)__sync_fetch_and_add(&next_token, 1); }
+
+/* A started process: its handle and the exit status its reaper thread collects. */
+typedef struct proc { void *handle; pid_t pid; int done, status, refs; struct timespec wait_until; struct proc *next; } proc;
+static proc *procs;
+static pthread_mutex_t proc_lock = PTHREAD_MUTEX_INITIALIZER;
+static pthread_cond_t proc_ended = PTHREAD_COND_INITIALIZER;
+
+static proc *find_proc(void *h)
+{
+    proc *p = procs;
+    while (p && p->handle != h) p = p->next;
+    return p;
+}
+
+/* Drops one holder (the handle or the reaper); called with proc_lock held. */
+static void release_proc(proc *p)
+{
+    if (--p->refs) return;
+    proc **pp = &procs;
+    while (*pp != p) pp = &(*pp)->next;
+    *pp = p->next;
+    free(p);
+}
+
 BOOL CloseHandle(void *h)
 {
-    if ((uintptr_t)h >= TOKEN_BASE && (uintptr_t)h < TOKEN_BASE + 0x1000000u) return 1;
+    if (is_token(h)) {
+        pthread_mutex_lock(&proc_lock);
+        proc *p = find_proc(h);
+        if (p) { p->handle = NULL; release_proc(p); }
+        pthread_mutex_unlock(&proc_lock);
+        return 1;
+    }
     errno = 6; /* ERROR_INVALID_HANDLE */
     return 0;
+}
+
+/* Mono's Process cannot wait on a process it did not start (WaitForExit returns at once), so the
+ * wait the service makes before this call (up to its 60 s) is made here, from the process's start.
+ * STILL_ACTIVE (259) if it still runs then; a killed process gives 128 + signal, as a shell does. */
+BOOL GetExitCodeProcess(void *h, DWORD *code)
+{
+    pthread_mutex_lock(&proc_lock);
+    proc *p = find_proc(h);
+    while (p && !p->done && pthread_cond_timedwait(&proc_ended, &proc_lock, &p->wait_until) != ETIMEDOUT) ;
+    if (p) *code = !p->done ? 259 : WIFEXITED(p->status) ? WEXITSTATUS(p->status) : 128 + WTERMSIG(p->status);
+    pthread_mutex_unlock(&proc_lock);
+    if (!p) errno = 6;
+    return p != NULL;
 }
 
 /* Mono's pipe handle is the connected unix socket's descriptor. */
@@ -314,6 +367,167 @@ BOOL WTSQuerySessionInformationA(void *server, DWORD sessionId, int infoClass, c
 }
 
 void WTSFreeMemory(void *p) { free(p); }
+
+/* ---- kernel32, wtsapi32, advapi32, userenv: a program started in the session, as its user ---- */
+DWORD WTSGetActiveConsoleSessionId(void) { return session_id(); }
+
+BOOL WTSQueryUserToken(DWORD sessionId, void **token)
+{
+    if (sessionId != session_id()) { errno = 7022; return 0; }
+    *token = new_handle();
+    return 1;
+}
+
+BOOL DuplicateTokenEx(void *existing, DWORD access, void *attributes, int level, int type, void **token)
+{
+    if (!is_token(existing)) { errno = 6; return 0; }
+    *token = new_handle();
+    return 1;
+}
+
+/* The session user's own variables (from the password database), as UTF-16 "name=value" strings
+ * ending in an empty one; with inherit, the caller's environment comes first. */
+BOOL CreateEnvironmentBlock(void **env, void *token, BOOL inherit)
+{
+    extern char **environ;
+    struct passwd *pw = getpwuid(getuid());
+    if (!is_token(token) || !pw) { errno = 6; return 0; }
+    char user[5][4096];
+    snprintf(user[0], sizeof user[0], "HOME=%s", pw->pw_dir);
+    snprintf(user[1], sizeof user[1], "USER=%s", pw->pw_name);
+    snprintf(user[2], sizeof user[2], "LOGNAME=%s", pw->pw_name);
+    snprintf(user[3], sizeof user[3], "SHELL=%s", pw->pw_shell);
+    snprintf(user[4], sizeof user[4], "PATH=/usr/local/bin:/usr/bin:/bin");
+    size_t units = 1;
+    for (char **e = inherit ? environ : NULL; e && *e; e++) units += strlen(*e) + 1;
+    for (int i = 0; i < 5; i++) units += strlen(user[i]) + 1;
+    uint16_t *block = malloc(2 * units), *w = block;
+    for (char **e = inherit ? environ : NULL; e && *e; e++) w += u2w((unsigned char *)*e, w);
+    for (int i = 0; i < 5; i++) w += u2w((unsigned char *)user[i], w);
+    *w = 0;
+    *env = block;
+    return 1;
+}
+
+BOOL DestroyEnvironmentBlock(void *env) { free(env); return 1; }
+
+/* Splits a command line by the Windows rules: blanks part arguments, quotes group them, and 2n
+ * backslashes before a quote give n, 2n+1 give n and a literal quote. argv[0] holds the text. */
+static char **split_cmdline(const char *s)
+{
+    size_t len = strlen(s);
+    char **argv = calloc(len / 2 + 2, sizeof *argv), *out = malloc(len + 2);
+    int argc = 0;
+    while (*s) {
+        while (*s == ' ' || *s == '\t') s++;
+        if (!*s) break;
+        argv[argc++] = out;
+        for (int quoted = 0; *s && (quoted || (*s != ' ' && *s != '\t'));) {
+            size_t bs = 0;
+            while (*s == '\\') { bs++; s++; }
+            if (*s == '"') {
+                for (size_t i = 0; i < bs / 2; i++) *out++ = '\\';
+                if (bs & 1) *out++ = '"'; else quoted = !quoted;
+                s++;
+            } else {
+                for (size_t i = 0; i < bs; i++) *out++ = '\\';
+                if (*s && (quoted || (*s != ' ' && *s != '\t'))) *out++ = *s++;
+            }
+        }
+        *out++ = 0;
+    }
+    if (!argc) free(out);
+    return argv;
+}
+
+static void *reap(void *arg)
+{
+    proc *p = arg;
+    int status = 0;
+    while (waitpid(p->pid, &status, 0) < 0 && errno == EINTR) ;
+    pthread_mutex_lock(&proc_lock);
+    p->status = status;
+    p->done = 1;
+    pthread_cond_broadcast(&proc_ended);
+    release_proc(p);
+    pthread_mutex_unlock(&proc_lock);
+    return NULL;
+}
+
+typedef struct { void *hProcess, *hThread; DWORD dwProcessId, dwThreadId; } PROCESS_INFORMATION;
+
+/* Runs app (else the command line's first argument) with the command line's arguments, in dir,
+ * with the environment block (UTF-16, as the service passes it; none = the service's own), its
+ * standard handles on /dev/null (no window) and no other descriptor inherited. */
+BOOL CreateProcessAsUserW(void *token, const uint16_t *app, const uint16_t *cmdLine, void *procAttr, void *threadAttr,
+                          BOOL inheritHandles, DWORD flags, const uint16_t *env, const uint16_t *dir,
+                          void *startupInfo, PROCESS_INFORMATION *pi)
+{
+    extern char **environ;
+    if (!is_token(token)) { errno = 6; return 0; }
+    char path[4096], cwd[4096], *line = malloc(3 * 32768), **envp = environ, *buf = NULL;
+    w2u(app, path, sizeof path);
+    w2u(cmdLine, line, 3 * 32768);
+    w2u(dir, cwd, sizeof cwd);
+    char **argv = split_cmdline(line);
+    if (!*path && argv[0]) snprintf(path, sizeof path, "%s", argv[0]);
+    if (!argv[0]) argv[0] = strdup(path);
+    if (env) {
+        size_t n = 0, units = 0, k;
+        for (const uint16_t *w = env; *w; w += k + 1, n++) for (k = 0; w[k]; k++) units++;
+        envp = calloc(n + 1, sizeof *envp);
+        buf = malloc(3 * units + 5 * n + 1);
+        char *o = buf;
+        n = 0;
+        for (const uint16_t *w = env; *w; w += k + 1) {
+            for (k = 0; w[k]; k++) ;
+            w2u(w, o, 3 * k + 5);
+            envp[n++] = o;
+            o += strlen(o) + 1;
+        }
+    }
+    int devnull = open("/dev/null", O_RDWR | O_CLOEXEC), report[2], e = 0;
+    sigset_t none;
+    sigemptyset(&none);
+    pid_t pid = pipe2(report, O_CLOEXEC) ? -1 : fork();
+    if (pid == 0) {
+        sigprocmask(SIG_SETMASK, &none, NULL);
+        signal(SIGPIPE, SIG_DFL);
+        dup2(devnull, 0); dup2(devnull, 1); dup2(devnull, 2);
+        close_range(3, ~0U, CLOSE_RANGE_CLOEXEC);
+        if (!*cwd || chdir(cwd) == 0) execve(path, argv, envp);
+        e = errno;
+        (void)!write(report[1], &e, sizeof e);
+        _exit(127);
+    }
+    if (pid < 0) e = errno;
+    else {
+        close(report[1]);
+        while (read(report[0], &e, sizeof e) < 0 && errno == EINTR) ;
+        close(report[0]);
+        if (e) waitpid(pid, NULL, 0);
+    }
+    close(devnull);
+    free(argv[0]); free(argv); free(line); free(buf);
+    if (envp != environ) free(envp);
+    if (e) { errno = e == ENOENT || e == ENOTDIR ? 2 : e == EACCES || e == EPERM ? 5 : e == ENOEXEC ? 193 : 31; return 0; }
+    proc *p = calloc(1, sizeof *p);
+    p->handle = new_handle();
+    p->pid = pid;
+    p->refs = 2;
+    clock_gettime(CLOCK_REALTIME, &p->wait_until);
+    p->wait_until.tv_sec += 60;
+    pthread_mutex_lock(&proc_lock);
+    p->next = procs;
+    procs = p;
+    pthread_mutex_unlock(&proc_lock);
+    pthread_t t;
+    if (!pthread_create(&t, NULL, reap, p)) pthread_detach(t);
+    pi->hProcess = p->handle;
+    pi->hThread = new_handle();
+    pi->dwProcessId = pi->dwThreadId = (DWORD)pid;
+    return 1;
+}
 
 /* ---- iphlpapi: IPv4 listeners with their owning process ---- */
 typedef struct { DWORD state, localAddr, localPort, remoteAddr, remotePort, owningPid; } MIB_TCPROW_OWNER_PID;

@@ -7,6 +7,16 @@
 //                        shows its re-enroll token; answers its device id, nonce and tokens.
 //   POST /sp/profile/v1/us  users sync: for an enrolled DeviceId, the stored profiles, subscriptions
 //                        and global settings; any other device is refused.
+// Factor routes (Routes.Factors.cs), each for a known profile Email on an enrolled device:
+//   POST /sp/profile/v3/af  add factor: keeps a fingerprint certificate (operationType 1) or a
+//                        wearable (3, answered with uasTokenInfo.authToken "type-confidence-time").
+//   POST /fp/auth        fingerprint sign-in: an RS256 claim signed by the registered certificate.
+//   POST /sp/auth/v3/aca  sign-in with a wearable the profile added.
+// Pairing and 002's biometric server (Routes.Factors.cs):
+//   POST /s/LocalPairing/v1/VerifyRAT  200 for a RAT whose header and payload are Base64 JSON with a
+//                        nonce (and targets, if any, enrolled); else 400.
+//   POST /Rest/rest/Users/SAMPLE/Authdata, /Rest/rest/Attempt/SAMPLE  002's plain-HTTP biometric
+//                        server: a template record computed from the image; a match against an image.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +26,7 @@ using Newtonsoft.Json.Linq;
 
 namespace CloudServer
 {
-    internal static class Routes
+    internal static partial class Routes
     {
         internal static string UsersFile;
         private static readonly object locker = new object();
@@ -31,6 +41,12 @@ namespace CloudServer
                 {
                     if (method == "POST" && path == "/sp/pabe/v2/so") return SoftToken(JObject.Parse(body)).ToString(Formatting.None);
                     if (method == "POST" && path == "/sp/profile/v1/us") return UsersSync(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/sp/profile/v3/af") return AddFactor(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/fp/auth") return AuthenticateFingerprint(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/sp/auth/v3/aca") return AuthenticateWearable(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/s/LocalPairing/v1/VerifyRAT") return VerifyRat(body, out status).ToString(Formatting.None);
+                    if (method == "POST" && path == "/Rest/rest/Users/SAMPLE/Authdata") return BiometricEnroll(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/Rest/rest/Attempt/SAMPLE") return BiometricMatch(JObject.Parse(body)).ToString(Formatting.None);
                 }
                 status = 404;
                 return "{\"error\":\"no route " + method + " " + path + "\"}";

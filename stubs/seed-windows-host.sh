@@ -1,7 +1,8 @@
 #!/bin/bash
 # Seeds the data a Windows host would hold for the service, where the stand-ins read it: Mono's
 # emulated HKLM (the service's InstallInfo; ProfileList with the current user, SID and picture),
-# the account file stubs/WinHost checks for LogonUser, and the vault stand-in's trust list; then
+# the account file stubs/WinHost checks for LogonUser, the vault stand-in's trust list, one paired
+# Bluetooth phone where the engine stand-in reads paired devices (BlueZ's folders); then
 # seed-cloud.sh, which prints the proxy setting that points the service at stubs/CloudServer.
 # Idempotent; the seed owns the values.xml of the keys it writes.
 # Usage: seed-windows-host.sh [install dir]  (env: WINHOST_DIR, WINHOST_PASSWORD, MONO_REGISTRY_PATH)
@@ -53,6 +54,11 @@ trust=/usr/share/ZenleRen/Vault/trusted.txt
 mkdir -p "$(dirname "$trust")"
 hash=$(sha256sum "$(readlink -f "$(command -v mono)")" | cut -d' ' -f1)
 grep -qix "$hash" "$trust" 2>/dev/null || echo "$hash" >> "$trust"
+
+# A paired phone: BlueZ keeps /var/lib/bluetooth/<adapter>/<device address>/info.
+phone=/var/lib/bluetooth/02:00:00:00:00:01/02:00:00:00:00:02
+mkdir -p "$phone"
+echo "Name=Paired phone" > "$phone/info"
 
 # Install data in the service's database (as the user the service runs as; XDG_DATA_HOME moves it).
 [ -f "$install/ZenleRenYAPService.exe" ] && (cd "$install" && csharp -r:ZenleRenYAPService.exe "$here/seed-settings.csx" >&2)

@@ -62,7 +62,7 @@ INSERT OR IGNORE INTO ServiceInfo(Key, Value) VALUES('SPOOFING', @p0), ('SPOOFIN
         private static readonly string[] RemoteUserFields = Names(RemoteUserColumns);
         private static readonly string[] SubscriptionFields = Names(SubscriptionColumns);
         private static readonly string RemoteUserUpsert = "INSERT INTO RemoteUsers(" + string.Join(", ", RemoteUserFields) + ", TemplateId) VALUES(" + Params(RemoteUserFields.Length + 1)
-            + ") ON CONFLICT(Email) DO UPDATE SET " + string.Join(", ", RemoteUserFields.Concat(new[] { "TemplateId" }).Select(c => c + " = COALESCE(excluded." + c + ", " + c + ")"));
+            + ") ON CONFLICT(Email) DO UPDATE SET " + string.Join(", ", RemoteUserFields.Concat(new[] { "TemplateId" }).Select(c => c + " = COALESCE(NULLIF(excluded." + c + ", ''), " + c + ")"));
 
         private readonly string dbPath;
         private readonly object locker = new object();
@@ -397,8 +397,8 @@ INSERT OR IGNORE INTO ServiceInfo(Key, Value) VALUES('SPOOFING', @p0), ('SPOOFIN
         }
 
         /// <summary>
-        /// Profiles are matched by email; a value the incoming profile leaves null (template,
-        /// certificates, Windows user) keeps the stored one.
+        /// Profiles are matched by email; a value the incoming profile leaves null or empty (template,
+        /// certificates, fingerprint sid and key, Windows user) keeps the stored one.
         /// </summary>
         public bool AddUpdateRemoteUsers(IList<RemoteUserInfo> users)
         {

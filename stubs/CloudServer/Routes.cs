@@ -16,7 +16,7 @@ using Newtonsoft.Json.Linq;
 
 namespace CloudServer
 {
-    internal static class Routes
+    internal static partial class Routes
     {
         internal static string UsersFile;
         private static readonly object locker = new object();
@@ -31,6 +31,8 @@ namespace CloudServer
                 {
                     if (method == "POST" && path == "/sp/pabe/v2/so") return SoftToken(JObject.Parse(body)).ToString(Formatting.None);
                     if (method == "POST" && path == "/sp/profile/v1/us") return UsersSync(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "GET" && path == "/track/") return MixPanelTrack(query, headers);
+                    if (method == "POST" && path.StartsWith("/api/") && path.EndsWith("/store/")) return SentryStore(headers, body);
                 }
                 status = 404;
                 return "{\"error\":\"no route " + method + " " + path + "\"}";

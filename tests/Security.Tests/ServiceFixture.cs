@@ -62,7 +62,12 @@ namespace Security.Tests
             CloudSaw("Cloud stand-in on", 30000);
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", cloudPort); // the host's proxy setting, as http_proxy gives it
 
-            using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\TrueKey")) k.DeleteValue("tpp", false);
+            using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\TrueKey"))
+            {
+                k.DeleteValue("tpp", false);
+                k.DeleteValue(YAPServiceSettings.Default.AliveNotifyNextTime, false); // the alive notification is due at start
+                k.Flush();
+            }
 
             service = new Service();
             typeof(Service).GetMethod("OnStart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(service, new object[] { new string[0] });

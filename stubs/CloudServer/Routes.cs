@@ -47,6 +47,8 @@ namespace CloudServer
                     if (method == "POST" && path == "/s/LocalPairing/v1/VerifyRAT") return VerifyRat(body, out status).ToString(Formatting.None);
                     if (method == "POST" && path == "/Rest/rest/Users/SAMPLE/Authdata") return BiometricEnroll(JObject.Parse(body)).ToString(Formatting.None);
                     if (method == "POST" && path == "/Rest/rest/Attempt/SAMPLE") return BiometricMatch(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "GET" && path == "/track/") return MixPanelTrack(query, headers);
+                    if (method == "POST" && path.StartsWith("/api/") && path.EndsWith("/store/")) return SentryStore(headers, body);
                 }
                 status = 404;
                 return "{\"error\":\"no route " + method + " " + path + "\"}";

@@ -1,14 +1,20 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
+using System.Net;
 using System.Reflection;
 using Microsoft.Win32;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
+using Thrift.Protocol;
+using Thrift.Transport;
 using Xunit;
 using ZenleRen.YAP.SDKLibAdapter;
 using ZenleRen.YAP.Service.BaseObjects;
+using ZenleRen.YAP.Service.Common;
 using ZenleRen.YAP.Service.Core;
+using RPC = ZenleRen.YAP.Service.RPC;
 
 namespace Security.Tests
 {
@@ -81,6 +87,8 @@ namespace Security.Tests
                 Sdk.OnLocalEnrollError += e => got.Add(Tuple.Create("enroll error", (object)e));
                 Sdk.OnLocalMatch += f => got.Add(Tuple.Create("match", (object)f));
                 Sdk.OnLocalMatchError += e => got.Add(Tuple.Create("match error", (object)e));
+                Sdk.OnRemoteMatch += f => got.Add(Tuple.Create("remote match", (object)f));
+                Sdk.OnRemoteMatchError += e => got.Add(Tuple.Create("remote match error", (object)e));
                 Assert.Equal(YAPServiceAPIErrorCode.SUCCESS, Sdk.Init(YAPClientType.FACE_LOGIN));
             }
 
@@ -141,6 +149,31 @@ namespace Security.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("BCA_SUBJECT", "1");
+            }
+        }
+
+        /// The service's remote match feedbacks, sent to the SDK's callback server at the port it
+        /// registered, in the service's shapes: the per-frame blink notice raises nothing, a match
+        /// (no Feedback) raises OnRemoteMatch, a failed match OnRemoteMatchError.
+        [Fact]
+        public void RemoteMatchRaisesTheMatchOnSuccessAndTheErrorOnlyOnFailure()
+        {
+            var before = ClientRegister.GetAllClients().Keys.ToList();
+            using (var login = new Login())
+            using (var t = new TSocket(IPAddress.Loopback.ToString(), ClientRegister.GetAllClients().First(c => !before.Contains(c.Key)).Value.Port))
+            {
+                t.Open();
+                var client = new RPC.YAPClientAPI.Client(new TBinaryProtocol(t));
+                client.SetRemoteMatchFeedback(new RPC.RemoteMatchFeedback { IsBlink = true,
+                    Feedback = new RPC.CallbackFeedback { Source = RPC.ErrorSource.SERVICE, Code = 5894, Description = "Blink Occurred" } });
+                client.SetRemoteMatchFeedback(new RPC.RemoteMatchFeedback { IsBlink = true, IsMatch = true, NextStepUrl = "https://scope/", YCorrelationId = "c1" });
+                Assert.Equal("remote match", login.Next()?.Item1);
+
+                client.SetRemoteMatchFeedback(new RPC.RemoteMatchFeedback { IsBlink = true, YCorrelationId = "c2",
+                    Feedback = new RPC.CallbackFeedback { Source = RPC.ErrorSource.CSP, Code = 31, Description = "no match" } });
+                Tuple<string, object> error = login.Next();
+                Assert.Equal("remote match error", error?.Item1);
+                Assert.Equal(31, ((ERROR)error.Item2).code);
             }
         }
     }

@@ -288,15 +288,19 @@ namespace ZenleRen.YAP.SDKLibAdapter
             return true;
         }
 
+        /// <summary>
+        /// A match comes without Feedback; the service's per-frame blink notice is no failure and
+        /// raises nothing.
+        /// </summary>
         public bool SetRemoteMatchFeedback(RPC.RemoteMatchFeedback feedback)
         {
-            if (feedback.Feedback.Code != 0)
+            if (feedback.IsMatch)
+            {
+                login.raise_OnRemoteMatch(new CallbackFeedback { ErrorCode = CallbackFeedbackCodes.SUCCESS });
+            }
+            else if (feedback.Feedback.Code != (int)BCAAdapter.PabeWrapperError.PABE_WRAPPER_ERROR_CAMERA_CAPTURE_BLINK_OCCURRED)
             {
                 login.raise_OnRemoteMatchError(ToError(feedback.Feedback));
-            }
-            else
-            {
-                login.raise_OnRemoteMatch(new CallbackFeedback { Description = feedback.Feedback.Description, ErrorCode = CallbackFeedbackCodes.SUCCESS });
             }
             return true;
         }

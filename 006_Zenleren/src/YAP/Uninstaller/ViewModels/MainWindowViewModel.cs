@@ -72,6 +72,7 @@ namespace ZenleRen.YAP.Uninstaller.ViewModels
             // attached yet at construction.
             this.isCloseBrowsersButtonVisible = Visibility.Collapsed;
             CancelCommandContent = _resourceManager.GetResource("Button_Cancel_Content");
+            RestartCommandContent = _resourceManager.GetResource("Button_Restart_Content");
             isRestarting = false;
         }
 

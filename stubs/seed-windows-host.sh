@@ -7,7 +7,7 @@
 # Usage: seed-windows-host.sh [install dir]  (env: WINHOST_DIR, WINHOST_PASSWORD, MONO_REGISTRY_PATH)
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-install=${1:-$here/../004_ZenleRenYAPService/bin/Debug}
+install=${1:-$here/../005_ZenleRenYAPUI/bin/Debug}
 [ -d "$install" ] && install=$(cd "$install" && pwd)
 winhost=${WINHOST_DIR:-/var/lib/winhost}
 hklm=${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine
@@ -48,11 +48,15 @@ chmod 600 "$winhost/accounts.tmp"
 mv "$winhost/accounts.tmp" "$winhost/accounts"
 
 # Client executables the vault stand-in trusts (SHA-256). Under Mono a managed client's main
-# module is the Mono runtime itself.
+# module is the Mono runtime itself. The SDK files in the install folder are trusted as the
+# installer's signing would have them.
 trust=/usr/share/ZenleRen/Vault/trusted.txt
 mkdir -p "$(dirname "$trust")"
-hash=$(sha256sum "$(readlink -f "$(command -v mono)")" | cut -d' ' -f1)
-grep -qix "$hash" "$trust" 2>/dev/null || echo "$hash" >> "$trust"
+for f in "$(readlink -f "$(command -v mono)")" "$install"/Zenleren.TrueKey.SDKLib*.dll; do
+    [ -f "$f" ] || continue
+    hash=$(sha256sum "$f" | cut -d' ' -f1)
+    grep -qix "$hash" "$trust" 2>/dev/null || echo "$hash" >> "$trust"
+done
 
 # Install data in the service's database (as the user the service runs as; XDG_DATA_HOME moves it).
 [ -f "$install/ZenleRenYAPService.exe" ] && (cd "$install" && csharp -r:ZenleRenYAPService.exe "$here/seed-settings.csx" >&2)

@@ -1,9 +1,11 @@
-// Stands in for the native side of the FaceLogin client SDK: the shared resource, callback objects,
-// error struct and Module1 helpers that 003's decompiled files touch. FaceLogin reaches the service
-// over Thrift (003's FaceLogin.2.cs), so no native object is ever allocated; the holders keep null.
+// Stands in for the native FaceLogin client SDK, built as Zenleren.TrueKey.SDKLib.dll beside 003 (the
+// file the login window verifies): the shared resource, callback objects and error struct that 003's
+// decompiled files touch. FaceLogin reaches the service over Thrift (003's FaceLogin.2.cs), so no
+// native object is ever allocated; the holders keep null. The Module1 helpers are in Module1.cs.
 using System;
-using ZenleRen.YAP.SDK;
-using ZenleRen.YAP.SDKLibAdapter;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Zenleren.TrueKey.SDKLibAdapter")]
 
 namespace std
 {
@@ -29,27 +31,4 @@ namespace ZenleRen.YAP.SDKLibAdapter
 {
     /// <summary>Native remote match context; FaceLogin.RemoteMatch takes it by pointer.</summary>
     public struct RemoteMatchContext { }
-}
-
-internal partial class Module1
-{
-    internal static unsafe ERROR awp(void* error)
-    {
-        SDK_ERROR* e = (SDK_ERROR*)error;
-        return new ERROR { source = (ErrorSource)e->source, code = e->code, description = System.Runtime.InteropServices.Marshal.PtrToStringUni(e->description) };
-    }
-
-    // Callback destructors: a callback holds nothing of its own to release.
-    internal static unsafe void auw(LocalCreateTemplateCallback* p) { }
-    internal static unsafe void avd(LocalEnrollCallback* p) { }
-    internal static unsafe void avi(FrameCallback* p) { }
-    internal static unsafe void avn(LocalMatchCallback* p) { }
-    internal static unsafe void avt(RemoteEnrollCallback* p) { }
-    internal static unsafe void avx(RemoteMatchCallback* p) { }
-    internal static unsafe void awg(GetWindowsUsersCallback* p) { }
-
-    internal static unsafe void delete(void* p)
-    {
-        System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)p);
-    }
 }

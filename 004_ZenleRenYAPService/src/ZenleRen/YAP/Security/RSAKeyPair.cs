@@ -77,8 +77,8 @@ namespace ZenleRen.YAP.Security
             newK.ImportCspBlob(newKey.ExportCspBlob(true));
 
             // With the CSP-backed key attached, the returned certificate can sign with its private
-            // key.
-            cert.PrivateKey = newK;
+            // key. (CopyWithPrivateKey attaches it where the PrivateKey setter is not supported.)
+            cert = cert.CopyWithPrivateKey(newK);
 
             return cert;
         }

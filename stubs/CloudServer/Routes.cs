@@ -6,7 +6,9 @@
 //   POST /sp/pabe/v2/so  software device token: enrolls a device, or re-enrolls a known one that
 //                        shows its re-enroll token; answers its device id, nonce and tokens.
 //   POST /sp/profile/v1/us  users sync: for an enrolled DeviceId, the stored profiles, subscriptions
-//                        and global settings; any other device is refused.
+//                        and global settings; any other device is refused. Without a DeviceId, a sync
+//                        by OAuthTransId answers the profile of that face sign-in (Routes.Face.cs).
+// Face sign-in routes (/sp/profile/v1/mf, /face/auth, /face/verify): Routes.Face.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +18,7 @@ using Newtonsoft.Json.Linq;
 
 namespace CloudServer
 {
-    internal static class Routes
+    internal static partial class Routes
     {
         internal static string UsersFile;
         private static readonly object locker = new object();
@@ -31,6 +33,9 @@ namespace CloudServer
                 {
                     if (method == "POST" && path == "/sp/pabe/v2/so") return SoftToken(JObject.Parse(body)).ToString(Formatting.None);
                     if (method == "POST" && path == "/sp/profile/v1/us") return UsersSync(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/sp/profile/v1/mf") return MatchFace(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/face/auth") return AuthFace(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/face/verify") return VerifyFace(JObject.Parse(body), headers).ToString(Formatting.None);
                 }
                 status = 404;
                 return "{\"error\":\"no route " + method + " " + path + "\"}";
@@ -74,6 +79,7 @@ namespace CloudServer
         {
             JObject data = Load();
             string deviceId = (string)request["DeviceId"];
+            if (string.IsNullOrEmpty(deviceId) && !string.IsNullOrEmpty((string)request["OAuthTransId"])) return SessionSync(data, (string)request["OAuthTransId"]);
             if (string.IsNullOrEmpty(deviceId) || (data["Devices"] as JObject)?[deviceId] == null)
             {
                 return new JObject { ["ResponseResult"] = new JObject { ["IsSuccess"] = false, ["ErrorCode"] = "DEVICE_NOT_FOUND",

@@ -6,7 +6,9 @@
 //   POST /sp/pabe/v2/so  software device token: enrolls a device, or re-enrolls a known one that
 //                        shows its re-enroll token; answers its device id, nonce and tokens.
 //   POST /sp/profile/v1/us  users sync: for an enrolled DeviceId, the stored profiles, subscriptions
-//                        and global settings; any other device is refused.
+//                        and global settings; any other device is refused. Without a DeviceId, a sync
+//                        by OAuthTransId answers the profile of that face sign-in (Routes.Face.cs).
+// Face sign-in routes (/sp/profile/v1/mf, /face/auth, /face/verify): Routes.Face.cs.
 // Factor routes (Routes.Factors.cs), each for a known profile Email on an enrolled device:
 //   POST /sp/profile/v3/af  add factor: keeps a fingerprint certificate (operationType 1) or a
 //                        wearable (3, answered with uasTokenInfo.authToken "type-confidence-time").
@@ -49,6 +51,9 @@ namespace CloudServer
                     if (method == "POST" && path == "/Rest/rest/Attempt/SAMPLE") return BiometricMatch(JObject.Parse(body)).ToString(Formatting.None);
                     if (method == "GET" && path == "/track/") return MixPanelTrack(query, headers);
                     if (method == "POST" && path.StartsWith("/api/") && path.EndsWith("/store/")) return SentryStore(headers, body);
+                    if (method == "POST" && path == "/sp/profile/v1/mf") return MatchFace(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/face/auth") return AuthFace(JObject.Parse(body)).ToString(Formatting.None);
+                    if (method == "POST" && path == "/face/verify") return VerifyFace(JObject.Parse(body), headers).ToString(Formatting.None);
                 }
                 status = 404;
                 return "{\"error\":\"no route " + method + " " + path + "\"}";
@@ -92,6 +97,7 @@ namespace CloudServer
         {
             JObject data = Load();
             string deviceId = (string)request["DeviceId"];
+            if (string.IsNullOrEmpty(deviceId) && !string.IsNullOrEmpty((string)request["OAuthTransId"])) return SessionSync(data, (string)request["OAuthTransId"]);
             if (string.IsNullOrEmpty(deviceId) || (data["Devices"] as JObject)?[deviceId] == null)
             {
                 return new JObject { ["ResponseResult"] = new JObject { ["IsSuccess"] = false, ["ErrorCode"] = "DEVICE_NOT_FOUND",

@@ -108,10 +108,5 @@ namespace CloudServer
         {
             return !string.IsNullOrEmpty(a) && string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         }
-
-        private static JObject Result(bool success, string code, string description)
-        {
-            return new JObject { ["IsSuccess"] = success, ["ErrorCode"] = code, ["ErrorDescription"] = description, ["TransactionId"] = Guid.NewGuid().ToString() };
-        }
     }
 }

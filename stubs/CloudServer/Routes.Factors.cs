@@ -149,13 +149,6 @@ namespace CloudServer
             return all[id] as JObject ?? (JObject)(all[id] = new JObject());
         }
 
-        private static JObject Result(bool success, string code, string description)
-        {
-            var result = new JObject { ["isSuccess"] = success, ["transactionId"] = Guid.NewGuid().ToString() };
-            if (!success) { result["errorCode"] = code; result["errorDescription"] = description; }
-            return result;
-        }
-
         private static string Item(JObject request, string identifier)
         {
             return (string)request.SelectTokens("captureScriptResults[*].captureStepResults[*].dataItems[*]")

@@ -100,14 +100,19 @@ namespace CloudServer
             if (string.IsNullOrEmpty(deviceId) && !string.IsNullOrEmpty((string)request["OAuthTransId"])) return SessionSync(data, (string)request["OAuthTransId"]);
             if (string.IsNullOrEmpty(deviceId) || (data["Devices"] as JObject)?[deviceId] == null)
             {
-                return new JObject { ["ResponseResult"] = new JObject { ["IsSuccess"] = false, ["ErrorCode"] = "DEVICE_NOT_FOUND",
-                    ["ErrorDescription"] = "No enrolled device " + deviceId, ["TransactionId"] = Guid.NewGuid().ToString() } };
+                return new JObject { ["ResponseResult"] = Result(false, "DEVICE_NOT_FOUND", "No enrolled device " + deviceId) };
             }
             return new JObject
             {
-                ["ResponseResult"] = new JObject { ["IsSuccess"] = true, ["TransactionId"] = Guid.NewGuid().ToString() },
+                ["ResponseResult"] = Result(true, null, null),
                 ["Profiles"] = data["Profiles"] ?? new JArray(), ["Subscriptions"] = data["Subscriptions"], ["GlobalSetting"] = data["GlobalSetting"]
             };
+        }
+
+        /// <summary>The result record every answer carries (the service reads it without regard to case).</summary>
+        private static JObject Result(bool success, string code, string description)
+        {
+            return new JObject { ["IsSuccess"] = success, ["ErrorCode"] = code, ["ErrorDescription"] = description, ["TransactionId"] = Guid.NewGuid().ToString() };
         }
 
         private static JObject Load()

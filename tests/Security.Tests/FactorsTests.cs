@@ -37,7 +37,7 @@ namespace Security.Tests
                 Assert.True(service.CloudSaw("/sp/profile/v3/af -> 200"));
                 FPAuthResponse auth = client.Api.AuthenticateFingerprint(client.Id, service.Email, Sid, "tests", "en-US", "t1", "n1", "2");
                 Assert.Equal(FPAuthStatusCode.FP_AUTH_OK, auth.Status);
-                Assert.Contains("\"isSuccess\":true", auth.Response);
+                Assert.Contains("\"issuccess\":true", auth.Response.ToLowerInvariant()); // as the service reads it
             }
         }
 

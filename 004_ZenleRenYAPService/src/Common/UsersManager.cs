@@ -606,7 +606,7 @@ namespace ZenleRen.YAP.Service.Common
                                         // For "PC1+alice.dat" the split gives "PC1" and
                                         // "alice.dat", and "PC1" becomes the domain. A name
                                         // without "+" is ignored.
-                                        string[] parts = userProfileImageFile.Replace(userAccountPictiresFolder + "\\", "").Split('+');
+                                        string[] parts = System.IO.Path.GetFileName(userProfileImageFile).Split('+');
 
                                         if (parts.Length > 1)
                                         {

@@ -133,19 +133,20 @@ namespace ZenleRen.YAP.Service.Data
             return credential;
         }
         /// <summary>
-        /// Decodes the bytes as UTF-16 directly, without decrypting them. A null Domain, UserName
-        /// or Email throws. Every entry is marked as enrolled.
+        /// Decrypts the stored Domain, UserName and Email, as ToCredential does; a null one throws.
+        /// Every entry is marked as enrolled.
         /// </summary>
         internal static List<WindowsUserInfo> ToWindowsUserInfoList(List<UserInfo> userInfoList)
         {
+            DataEncryptor dataEncryptor = new DataEncryptor();
             List<WindowsUserInfo> windowsUserInfos = new List<WindowsUserInfo>();
             foreach (var userInfo in userInfoList)
             {
                 WindowsUserInfo windowsUserInfo = new WindowsUserInfo();
-                windowsUserInfo.Domain = Encoding.Unicode.GetString(userInfo.Domain);
-                windowsUserInfo.UserName = Encoding.Unicode.GetString(userInfo.UserName);
+                windowsUserInfo.Domain = dataEncryptor.DecryptToString(userInfo.Domain);
+                windowsUserInfo.UserName = dataEncryptor.DecryptToString(userInfo.UserName);
                 windowsUserInfo.IsEnrolled = true;
-                windowsUserInfo.YAPEmailAddress = Encoding.Unicode.GetString(userInfo.Email);
+                windowsUserInfo.YAPEmailAddress = dataEncryptor.DecryptToString(userInfo.Email);
 
                 windowsUserInfos.Add(windowsUserInfo);
             }

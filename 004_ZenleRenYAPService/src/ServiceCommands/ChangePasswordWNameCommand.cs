@@ -46,14 +46,14 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 for (int i = 0; i < users.Count && !result; i++)
                 {
                     UserInfo usr = users[i];
-                    // Stored names are compared as UTF-16 text and must match the decrypted name
-                    // exactly, including case.
-                    string usrName = System.Text.Encoding.Unicode.GetString(usr.UserName);
+                    // The stored name is decrypted too and must match the given name exactly,
+                    // including case.
+                    string usrName = encryptor.DecryptToString(usr.UserName);
                     _logger.Info("looking for user {0}..." + usrName);
                     if (usrName == username)
                     {
                         //first compare domain (case insensitive)
-                        string domain = System.Text.Encoding.Unicode.GetString(usr.Domain);
+                        string domain = encryptor.DecryptToString(usr.Domain);
                         string localMachine = System.Environment.MachineName;
                         // Only local machine accounts are updated; domain accounts are skipped.
                         if (domain.ToLower() == localMachine.ToLower())

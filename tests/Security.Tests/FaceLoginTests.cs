@@ -66,7 +66,7 @@ namespace Security.Tests
         }
 
         /// A FaceLogin connected as the login window connects it, with its events queued by name.
-        sealed class Login : IDisposable
+        internal sealed class Login : IDisposable
         {
             public readonly FaceLogin Sdk = new FaceLogin();
             readonly BlockingCollection<Tuple<string, object>> got = new BlockingCollection<Tuple<string, object>>();

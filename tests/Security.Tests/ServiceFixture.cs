@@ -32,6 +32,8 @@ namespace Security.Tests
         /// What the cloud stand-in prints: one line per request, "METHOD host/path -> status".
         public readonly BlockingCollection<string> CloudLog = new BlockingCollection<string>();
         public int Port { get; private set; }
+        /// The service instance, as the host holds it.
+        public Service Host { get { return service; } }
 
         public ServiceFixture()
         {

@@ -77,8 +77,10 @@ namespace ZenleRen.YAP.Security
             newK.ImportCspBlob(newKey.ExportCspBlob(true));
 
             // With the CSP-backed key attached, the returned certificate can sign with its private
-            // key. (CopyWithPrivateKey attaches it where the PrivateKey setter is not supported.)
+            // key. CopyWithPrivateKey attaches it where the PrivateKey setter is not supported; a key
+            // the platform could not attach fails the call, as the setter does, so callers retry.
             cert = cert.CopyWithPrivateKey(newK);
+            if (!cert.HasPrivateKey) throw new CryptographicException("The private key could not be attached");
 
             return cert;
         }

@@ -3,7 +3,7 @@
 // requests use; `http_proxy` under Mono). A CONNECT tunnel is answered here: TLS with a certificate
 // for the requested host, issued from the local CA that stubs/seed-cloud.sh made and added to the
 // machine's trusted roots, then HTTP inside. Plain requests (origin or absolute form) are answered
-// the same way. Routes: Routes.cs.
+// the same way. Routes: Routes.cs and its partial files.
 // Usage: mono CloudServer.exe [--port N] [--ca DIR] [--users FILE]
 //   (defaults: $CLOUD_PORT or 8480; $CLOUD_DIR or $WINHOST_DIR/cloud; DIR/users.json)
 using System;

@@ -17,19 +17,25 @@ namespace Security.Tests
     /// RPC handler's setting calls, and McBioDBService's DAO for what the commands store and load.
     public class DataLayerTests : IClassFixture<DataLayerTests.TempDatabase>
     {
-        /// The first GetDefaultDAO call fixes the file for the process; afterwards the shared DAO is
-        /// dropped so the service started later by ServiceFixture opens its own database.
+        /// The first GetDefaultDAO call fixes the file for the process, so the shared DAO is set aside
+        /// for these tests and put back afterwards (the service of ServiceFixture keeps its own database).
         public class TempDatabase : IDisposable
         {
+            static readonly FieldInfo shared = typeof(McBioDBService).GetField("dao", BindingFlags.Static | BindingFlags.NonPublic);
+            readonly object previous = shared.GetValue(null);
             public readonly string FileName = Path.Combine(Path.GetTempPath(), "DataLayerTests-" + Guid.NewGuid().ToString("N") + ".dat");
             public readonly IMcBioDAO Dao;
 
-            public TempDatabase() { Dao = McBioDBService.GetDefaultDAO(FileName); }
+            public TempDatabase()
+            {
+                shared.SetValue(null, null);
+                Dao = McBioDBService.GetDefaultDAO(FileName);
+            }
 
             public void Dispose()
             {
                 Dao.CloseConnectionT();
-                typeof(McBioDBService).GetField("dao", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                shared.SetValue(null, previous);
                 File.Delete(FileName);
             }
         }

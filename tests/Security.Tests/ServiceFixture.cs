@@ -63,6 +63,10 @@ namespace Security.Tests
             cloud.BeginOutputReadLine();
             CloudSaw("Cloud stand-in on", 30000);
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", cloudPort); // the host's proxy setting, as http_proxy gives it
+            // Mono's TLS can fail every certificate check of a process whose first HTTPS requests run
+            // at once, as the service's do when it starts; one request first keeps that from the tests.
+            try { WebRequest.Create("https://first-request.example/").GetResponse().Close(); }
+            catch (WebException e) when (e.Status == WebExceptionStatus.ProtocolError) { }
 
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\TrueKey"))
             {

@@ -61,6 +61,7 @@ namespace Security.Tests
                 Path.Combine(bin, "CloudServer.exe"), cloudPort, ca, CloudUsers)) { UseShellExecute = false, RedirectStandardOutput = true });
             cloud.OutputDataReceived += (s, e) => { if (e.Data != null) CloudLog.Add(e.Data); };
             cloud.BeginOutputReadLine();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!cloud.HasExited) cloud.Kill(); }; // also when this constructor fails
             CloudSaw("Cloud stand-in on", 30000);
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", cloudPort); // the host's proxy setting, as http_proxy gives it
             // Mono's TLS can fail every certificate check of a process whose first HTTPS requests run

@@ -139,7 +139,7 @@ namespace CloudServer
         private static JObject FactorsOf(JObject data, string email, string deviceId, out JObject refusal)
         {
             refusal = null;
-            JToken profile = (data["Profiles"] as JArray ?? new JArray()).FirstOrDefault(p => string.Equals((string)p["Email"], email, StringComparison.OrdinalIgnoreCase));
+            JObject profile = Profiles(data).FirstOrDefault(p => Same((string)p["Email"], email));
             if (profile == null) refusal = new JObject { ["responseResult"] = Result(false, "PROFILE_NOT_FOUND", "No profile for " + email) };
             else if (string.IsNullOrEmpty(deviceId) || (data["Devices"] as JObject)?[deviceId] == null)
                 refusal = new JObject { ["responseResult"] = Result(false, "DEVICE_NOT_FOUND", "No enrolled device " + deviceId) };

@@ -13,14 +13,14 @@ namespace BCAAdapter
         }
 
         /// <summary>
-        /// Only Bitmap and Jpeg map to an extension, and any other encoding throws. A new encoding
+        /// Only Raw and Jpeg map to an extension, and any other encoding throws. A new encoding
         /// needs a case here and an entry in GetRawFormatExtensions so the two stay in step.
         /// </summary>
         private static string GetRawFormatExtension(FaceImageEncoding format)
         {
             switch (format)
             {
-                case FaceImageEncoding.Bitmap:
+                case FaceImageEncoding.Raw:
                     return "bmp";
                 case FaceImageEncoding.Jpeg:
                     return "jpg";

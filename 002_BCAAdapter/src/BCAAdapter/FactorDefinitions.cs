@@ -47,7 +47,6 @@ namespace BCAAdapter
         Raw = 0,             
         /// JPEG format, treat data as a JPEG stream       
         Jpeg = 1,
-        Bitmap = Raw,
         ENCODING_BMP = Raw,
         ENCODING_JPG = Jpeg,
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
@@ -257,7 +258,7 @@ namespace BCAAdapter
 						{
 							if (scoreItem.Name == "matchScore")
 							{
-								if (!double.TryParse(scoreItem.Value, out matchScore))
+								if (!double.TryParse(scoreItem.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out matchScore))
 								{
 									throw new Exception("Invalid server response.");
 								}

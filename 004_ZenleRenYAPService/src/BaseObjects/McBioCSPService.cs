@@ -47,8 +47,8 @@ namespace ZenleRen.YAP.Service.BaseObjects
         /// </summary>
         public static McBioCSPService GetInstance()
         {
-            // The check and the start are not locked together. Two threads calling this at the
-            // same time can both see "not started", and the second Thread.Start would then throw.
+            // Start takes a lock and starts the worker at most once, so concurrent calls, or calls
+            // after the worker has stopped, do not throw here.
             if (!_operationScheduler.IsStarted())
             {
                 _operationScheduler.Start();
@@ -450,7 +450,7 @@ namespace ZenleRen.YAP.Service.BaseObjects
 
         /// <summary>
         /// The exception is not checked for null here. StoreSentryErrors reads exception.Data, so a
-        /// null exception would fail on the worker thread and end it.
+        /// null exception would fail on the worker thread.
         /// </summary>
         public void ReportErrorsSentry(string eventSource, uint ulEventId, uint severity, Exception exception, string category)
         {
@@ -541,8 +541,7 @@ namespace ZenleRen.YAP.Service.BaseObjects
 
         /// <summary>
         /// One dedicated thread drains a blocking queue in order, one operation at a time. An
-        /// unhandled exception in any handler ends the loop, and after that no further queued work
-        /// runs.
+        /// exception in a handler is logged and the loop moves on to the next operation.
         /// </summary>
         class CSPOperationScheduler
         {
@@ -558,14 +557,23 @@ namespace ZenleRen.YAP.Service.BaseObjects
             internal CSPOperationScheduler()
             {
                 // A Thread can be started only once. After Stop this scheduler cannot be
-                // restarted; a second Start throws.
+                // restarted; a second Start does nothing.
                 _thread = new Thread(this.Execute);
             }
 
+            private readonly object _startLock = new object();
+
             internal void Start()
             {
-                _thread.Start();
-                _started = true;
+                lock (_startLock)
+                {
+                    if ((_thread.ThreadState & System.Threading.ThreadState.Unstarted) == 0)
+                    {
+                        return;
+                    }
+                    _thread.Start();
+                    _started = true;
+                }
             }
 
             internal void Stop()
@@ -605,29 +613,43 @@ namespace ZenleRen.YAP.Service.BaseObjects
                         scheduledOperation = _queue.GetMessage();
                         if (null != scheduledOperation)
                         {
-                            switch (scheduledOperation.type)
+                            try
                             {
-                                case CSPOperationType.CSP_REMOTE_INSTRUMENTATION:
-                                    SendInstrumentation(scheduledOperation.instrumentationData);
-                                    break;
-                                case CSPOperationType.CSP_REMOTE_TELEMETRY_DATA_REPORT:
-                                    ReportTelemetry();
-                                    break;
-                                case CSPOperationType.CSP_REMOTE_TELEMETRY_STORE:
-                                    StoreTelemetry(scheduledOperation.telemetryData);
-                                    break;
-                                case CSPOperationType.CSP_REMOTE_TELEMETRYERRORS_STORE:
-                                    StoreTelemetryErrors(scheduledOperation.telemetryData);
-                                    break;
-                                case CSPOperationType.SENTRY_ERRORLOGGING:
-                                    StoreSentryErrors(scheduledOperation.exception);
-                                    break;
-                                case CSPOperationType.CSP_STOP_PROCESSING_EVENTS:
-                                    executeOperations = false;
-                                    break;
-                                default:
-                                    logger.Error("Provided operation type was not supported - Thread " + _thread.ManagedThreadId);
-                                    break;
+                                switch (scheduledOperation.type)
+                                {
+                                    case CSPOperationType.CSP_REMOTE_INSTRUMENTATION:
+                                        SendInstrumentation(scheduledOperation.instrumentationData);
+                                        break;
+                                    case CSPOperationType.CSP_REMOTE_TELEMETRY_DATA_REPORT:
+                                        ReportTelemetry();
+                                        break;
+                                    case CSPOperationType.CSP_REMOTE_TELEMETRY_STORE:
+                                        StoreTelemetry(scheduledOperation.telemetryData);
+                                        break;
+                                    case CSPOperationType.CSP_REMOTE_TELEMETRYERRORS_STORE:
+                                        StoreTelemetryErrors(scheduledOperation.telemetryData);
+                                        break;
+                                    case CSPOperationType.SENTRY_ERRORLOGGING:
+                                        StoreSentryErrors(scheduledOperation.exception);
+                                        break;
+                                    case CSPOperationType.CSP_STOP_PROCESSING_EVENTS:
+                                        executeOperations = false;
+                                        break;
+                                    default:
+                                        logger.Error("Provided operation type was not supported - Thread " + _thread.ManagedThreadId);
+                                        break;
+                                }
+                            }
+                            catch (ThreadAbortException)
+                            {
+                                throw;
+                            }
+                            catch (Exception operationException)
+                            {
+                                string operationLogMessage = "CSPOperationScheduler Exception " + operationException.Message + " - on CSP operation: " + scheduledOperation.type + " - running on thread" + this._thread.ManagedThreadId;
+                                ReportLogHelper operationLogHelper = new ReportLogHelper();
+                                operationLogHelper.LogData(string.Empty, operationLogMessage, "CSPOperationScheduler - Exception", operationException.StackTrace, LogDataSeverity.LOG_SEVERITY_ERROR, LogTarget.LOCAL);
+                                logger.Error(operationLogMessage);
                             }
                         }
                     }
@@ -654,12 +676,12 @@ namespace ZenleRen.YAP.Service.BaseObjects
 
             /// <summary>
             /// Wraps the serialized object as {"event": &lt;json&gt;}. The quote replacement runs
-            /// over the whole string, including the inserted JSON.
+            /// over the template only, before the JSON is inserted.
             /// </summary>
             private string ConvertToJSON<T>(T t)
             {
                 var jsonString = JsonConvert.SerializeObject(t);
-                string jsonEvent = "{'event' : eventData}".Replace("eventData", jsonString).Replace("'", "\"");
+                string jsonEvent = "{'event' : eventData}".Replace("'", "\"").Replace("eventData", jsonString);
                 return jsonEvent;
             }
 
@@ -679,8 +701,8 @@ namespace ZenleRen.YAP.Service.BaseObjects
             }
 
             /// <summary>
-            /// Throws on the worker thread if a duplicate key is added. Because the worker has no
-            /// per-operation catch, that ends the worker.
+            /// Throws on the worker thread if a duplicate key is added. The worker logs that and
+            /// goes on with the next operation.
             /// </summary>
             private void StoreTelemetry(TelemetryData data)
             {
@@ -1120,18 +1142,21 @@ namespace ZenleRen.YAP.Service.BaseObjects
                 else
                 {
                     //signed out, report only distinct id
-                    exception.Data.Add("distinct_id", SettingsHelper.GetDistinctID());
+                    if (!exception.Data.Contains("distinct_id"))
+                    {
+                        exception.Data.Add("distinct_id", SettingsHelper.GetDistinctID());
+                    }
                 }
 
                 string biometricType = McBioDBService.GetDefaultDAO(string.Empty).GetServiceInfoValue(ServiceInformation.BCA_TOKEN_TYPE);
                 string useBackupToken = McBioDBService.GetDefaultDAO(string.Empty).GetServiceInfoValue(ServiceInformation.USE_BACKUP_TOKEN);
 
-                if (!string.IsNullOrWhiteSpace(biometricType))
+                if (!string.IsNullOrWhiteSpace(biometricType) && !exception.Data.Contains("device_type"))
                 {
                     exception.Data.Add("device_type", biometricType);
                 }
 
-                if (!string.IsNullOrWhiteSpace(useBackupToken))
+                if (!string.IsNullOrWhiteSpace(useBackupToken) && !exception.Data.Contains("use_backup_token"))
                 {
                     exception.Data.Add("use_backup_token", useBackupToken);
                 }

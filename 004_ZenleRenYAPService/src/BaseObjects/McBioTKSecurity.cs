@@ -61,9 +61,9 @@ namespace ZenleRen.YAP.Service.BaseObjects
 			string requestDate = m_securityHeaders["RequestDate"];
 			string strTime;
 			// This parses the string GetRequestDate just produced. The round trip depends on the
-			// current culture accepting the "yyyy/MM/dd HH:mm:ss.fff" layout.
-			DateTime dt = Convert.ToDateTime(requestDate);
-			strTime = dt.ToString("yyyyfff$MM#,dd.HHmm-ss");
+			// invariant culture accepting the "yyyy/MM/dd HH:mm:ss.fff" layout.
+			DateTime dt = Convert.ToDateTime(requestDate, CultureInfo.InvariantCulture);
+			strTime = dt.ToString("yyyyfff$MM#,dd.HHmm-ss", CultureInfo.InvariantCulture);
 			string timeseed = strTime;
 			string staticseed = sharedKey;
 			// The order of concatenation is part of the token. Reordering the fields changes every
@@ -80,7 +80,7 @@ namespace ZenleRen.YAP.Service.BaseObjects
 		{
 			// The time is taken in UTC, so the token does not depend on the machine's time zone.
 			DateTime time = DateTime.Now.ToUniversalTime();
-			string strDate = time.ToString("yyyy/MM/dd HH:mm:ss.fff");
+			string strDate = time.ToString("yyyy/MM/dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 			return strDate;
 		}
 

@@ -28,8 +28,8 @@ namespace ZenleRen.YAP.Service.CSP
             // DataMember properties are written, under their Name values.
             String eventData = JsonConvert.SerializeObject(t);
             // Produces {"event" : <json>}. Single quotes in the template are swapped for double
-            // quotes after the insertion.
-            String data = "{'event' : eventData}".Replace("eventData", eventData).Replace("\'", "\"");
+            // quotes before the insertion.
+            String data = "{'event' : eventData}".Replace("\'", "\"").Replace("eventData", eventData);
             return data;
         }
 
@@ -87,7 +87,7 @@ namespace ZenleRen.YAP.Service.CSP
         {
             String data = String.Empty;
             String eventData = JsonConvert.SerializeObject(t);
-            data = "{'event' : eventData}".Replace("eventData", eventData).Replace("\'", "\"");
+            data = "{'event' : eventData}".Replace("\'", "\"").Replace("eventData", eventData);
             return data;
         }
 

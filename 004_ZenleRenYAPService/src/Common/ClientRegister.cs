@@ -235,9 +235,9 @@ namespace ZenleRen.YAP.Service.Common
 				{
 					logger.Debug("ClientRegister::GetClients - Number of Clients: " + clients.Count);
 				}
-				// The live dictionary is returned. Reading or changing it after the lock is
-				// released is not synchronised.
-				return clients;
+				// A copy of the dictionary is returned, so it can be read after the lock is
+				// released.
+				return new Dictionary<int, RPC.YAPClient>(clients);
 			}
 		}
 

@@ -102,9 +102,9 @@ namespace ZenleRen.YAP.Service.Common
         // Get the provision info
         public AppInfoResponse GetProvisionInfo()
         {
-            // _discoveredCSPDeviceID is never assigned in this class, so this check stays false
-            // unless something else changes it. Then null is returned.
-            if (!string.IsNullOrEmpty(_discoveredCSPDeviceID) && _dataAvailable)
+            // Provisioning info is only fetched once a device ID has been cached. Otherwise null is
+            // returned.
+            if (!string.IsNullOrEmpty(tkDeviceId) && _dataAvailable)
             {
                 McBioCSPService cspService  = McBioCSPService.GetInstance();
                 List<AppInfoResponse> appInfoResponseList = cspService.GetAppInfo();

@@ -139,6 +139,7 @@ namespace ZenleRen.YAP.Service.Common.FramePrcessors
 
         protected virtual void SetColor(Color color)
         {
+            if (Brush != null) Brush.Dispose();
             Brush = new SolidBrush(color);
         }
 

@@ -23,8 +23,10 @@ namespace ZenleRen.YAP.Service.Common.FramePrcessors
             // Shifting by half the size centers the dot on the landmark instead of using it as a
             // corner.
             var halfSize = dotsSize / 2;
-            var brush = CreateBrush(dot, halfSize);
-            graphics.FillEllipse(brush, dot.Item1 - halfSize, dot.Item2 - halfSize, dotsSize, dotsSize);
+            using (var brush = CreateBrush(dot, halfSize))
+            {
+                graphics.FillEllipse(brush, dot.Item1 - halfSize, dot.Item2 - halfSize, dotsSize, dotsSize);
+            }
         }
 
         private PathGradientBrush CreateBrush(Tuple<short, short> dot, float halfDotsSize)
@@ -35,6 +37,7 @@ namespace ZenleRen.YAP.Service.Common.FramePrcessors
             path.AddEllipse(dot.Item1 - halfDotsSize, dot.Item2 - halfDotsSize, _elipseSize, _elipseSize);
             var colors = new[] { Color.FromArgb(0, 255, 255, 255) };
             var brush = new PathGradientBrush(path) { CenterColor = _color, SurroundColors = colors };
+            path.Dispose();
             return brush;
         }
 

@@ -26,10 +26,12 @@ namespace ZenleRen.YAP.Service.Common.FramePrcessors
         public Tuple<short, short> GetDrawingPosition(Tuple<short, short> destination)
         {
             Tuple<short, short> returnedValue;
-            // Once the steps run out, the dot snaps to the destination and its tracked position is
-            // no longer updated.
+            // Once the steps run out, the dot snaps to the destination and its tracked position
+            // follows it.
             if (_steps == 0)
             {
+                _currentX = destination.Item1;
+                _currentY = destination.Item2;
                 returnedValue = destination;
             }
             else

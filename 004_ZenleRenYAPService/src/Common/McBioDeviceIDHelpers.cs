@@ -39,7 +39,7 @@ namespace ZenleRen.YAP.Service.Common
             {
                 serverList = ServiceDiscoveryManager.Instance.GetCachedServerLists();
                 url = GetURLfromDiscoveredServers(serverList, serverKind);
-                if (url != string.Empty)
+                if (!string.IsNullOrEmpty(url))
                 {
                     if (isCspOperational)
                     {

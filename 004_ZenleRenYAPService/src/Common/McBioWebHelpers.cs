@@ -731,6 +731,7 @@ namespace ZenleRen.YAP.Service.Common
                 // Cleanup the streams and the response.
                 response.Close();
                 reader.Close();
+                success = true;
             }
             catch (Exception)
             {

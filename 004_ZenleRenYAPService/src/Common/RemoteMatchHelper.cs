@@ -119,8 +119,8 @@ namespace ZenleRen.YAP.Service.Common
                 contentRequest.ysvcData.puid = AbstractSignPacket.GetPuid(faceMatchUserData.email);
 
 
-                // The serialized request holds the raw image data, and the log line below writes
-                // it at Info level.
+                // The serialized request holds the raw image data, so the log line below leaves
+                // it out.
                 matchFaceRequest = JsonConvert.SerializeObject(contentRequest);
                 
             }
@@ -130,7 +130,7 @@ namespace ZenleRen.YAP.Service.Common
                 throw ex;
             }
 
-            _logger.Info("Payload object Deserialized successfully to JSON string MatchFaceContext: " + matchFaceRequest);
+            _logger.Info("Payload object Deserialized successfully to JSON string MatchFaceContext");
 
             return matchFaceRequest;
         }

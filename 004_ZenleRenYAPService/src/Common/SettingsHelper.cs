@@ -168,7 +168,7 @@ namespace ZenleRen.YAP.Service.Common
         #region Static constructor
 
         /// <summary>
-        /// DatabasePath is built from YAPProgramDataDirectory, so that field must be set first. Any
+        /// DatabasePath is resolved in the same per-account folder as YAPProgramDataDirectory, after it is set. Any
         /// exception is logged and swallowed so the type still initialises; fields not yet assigned
         /// stay null.
         /// </summary>
@@ -184,7 +184,7 @@ namespace ZenleRen.YAP.Service.Common
                 YAPProgramDataDirectory = GetAppDataLocalPath();
                 _logger.Debug("SettingsHelper - YAPProgramDataDirectory:" + YAPProgramDataDirectory);
 
-                DatabasePath = Path.Combine(YAPProgramDataDirectory, YAPServiceSettings.Default.localDbName);
+                DatabasePath = GetDataBaseFilePath();
                 _logger.Debug("SettingsHelper - DatabasePath:" + DatabasePath);
 
                 VaultPath = GetVaultPath();
@@ -397,7 +397,7 @@ namespace ZenleRen.YAP.Service.Common
                         case REG_EXPAND_SZ:
                             // Environment references such as %SystemRoot% are expanded against the
                             // service's own environment.
-                            ret = Environment.ExpandEnvironmentVariables(Encoding.Unicode.GetString(data, 0, length));
+                            ret = Environment.ExpandEnvironmentVariables(Encoding.Unicode.GetString(data, 0, length - 2));
                             break;
 
                         // Strings are separated by '\0' and the list ends with an empty string.
@@ -1111,7 +1111,7 @@ namespace ZenleRen.YAP.Service.Common
             {
                 YAPLocalSetting handle = GetSetting(MatchTimeoutKey);
 
-                if (handle != null)
+                if (handle != null && handle.Value != null)
                 {
                     matchingTimeout = Convert.ToInt32(handle.Value);
                 }

@@ -264,19 +264,24 @@ namespace ZenleRen.YAP.Service.Common
 
             // The list is built outside the cache lock, so readers keep getting the previous list
             // until the new one is swapped in with a single reference assignment.
-            userAccounts = GetOrderedListOfWindowsUsers();
-            lock (WindowsUsersCacheLocker)
+            try
             {
-                WindowsUsersCache = userAccounts;
+                userAccounts = GetOrderedListOfWindowsUsers();
+                lock (WindowsUsersCacheLocker)
+                {
+                    WindowsUsersCache = userAccounts;
+                }
+
+                logger.Info("AsyncUpdateWindowsUsersCache - Number of Windows Users: " + userAccounts.Count);
             }
-
-            logger.Info("AsyncUpdateWindowsUsersCache - Number of Windows Users: " + userAccounts.Count);
-
-            // The flag is cleared only after the new cache is published, so the next cache hit can
-            // start a fresh refresh.
-            lock (WindowsUsersCacheUpdateThreadLocker)
+            finally
             {
-                WindowsUsersCacheUpdateThreadCreated = false;
+                // The flag is cleared after the new cache is published, or after a failed build,
+                // so the next cache hit can start a fresh refresh.
+                lock (WindowsUsersCacheUpdateThreadLocker)
+                {
+                    WindowsUsersCacheUpdateThreadCreated = false;
+                }
             }
         }
 

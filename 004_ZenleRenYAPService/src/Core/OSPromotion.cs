@@ -86,6 +86,7 @@ namespace ZenleRen.YAP.Service.Core
                                     ActiveSessionManager.Instance().ActivateSession();
 
                                     successfulPost = true;
+                                    res = true;
                                 }
                                 else
                                 {

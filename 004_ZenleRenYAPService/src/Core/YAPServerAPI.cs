@@ -1046,9 +1046,9 @@ namespace ZenleRen.YAP.Service.Core
             TaskCreationOptions.PreferFairness)
             .ContinueWith(task =>
             {
-                // Reading task.Result inside the continuation rethrows a fault from the template
-                // step. This continuation has no handler for it.
-                if (task.Result)
+                // A fault from the template step is logged below and is not rethrown by reading
+                // task.Result.
+                if (!task.IsFaulted && task.Result)
                 {
                     var livenessType = LivenessType.NONE; // PlaceHolder   
                     ICallback captureCallback = new StartCaptureCallback(target, livenessType, OAuthTransId);
@@ -1059,6 +1059,10 @@ namespace ZenleRen.YAP.Service.Core
                 }
                 else
                 {
+                    if (task.IsFaulted)
+                    {
+                        logger.Error("YAPServiceAPI::AsyncHybridEnrollment template creation threw: " + task.Exception.ToString());
+                    }
                     var exceptionMessage = "YAPServiceAPI::AsyncHybridEnrollment Cannot create the local template. Cloud Enrollment wont be performed";
                     ReportLogHelper reportLog = new ReportLogHelper();
                     reportLog.LogData(string.Empty, exceptionMessage, "AsyncHybridEnrollment", string.Empty, LogDataSeverity.LOG_SEVERITY_ERROR,
@@ -1215,7 +1219,7 @@ namespace ZenleRen.YAP.Service.Core
             TaskCreationOptions.PreferFairness)
             .ContinueWith(task =>
             {
-                if (task.Result)
+                if (!task.IsFaulted && task.Result)
                 {
                     // The continuation calls back into this same handler, so it shares the
                     // instance's hybrid match events.
@@ -1224,6 +1228,10 @@ namespace ZenleRen.YAP.Service.Core
                 }
                 else
                 {
+                    if (task.IsFaulted)
+                    {
+                        logger.Error("YAPServiceAPI::AsyncAddDevice template creation threw: " + task.Exception.ToString());
+                    }
                     var exceptionMessage = "YAPServiceAPI::AsyncAddDevice Cannot create the local template. Cloud Match wont be performed";
                     ReportLogHelper reportLog = new ReportLogHelper();
                     reportLog.LogData(string.Empty, exceptionMessage, "AsyncAddDevice", string.Empty, LogDataSeverity.LOG_SEVERITY_ERROR,

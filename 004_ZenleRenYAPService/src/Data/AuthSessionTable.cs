@@ -142,7 +142,11 @@ namespace ZenleRen.YAP.Service.Data
             {
                 // sessionData is a reference type, so sdNew is the same object as the stored one.
                 // Setting the flag already changes the table before UpdateSession runs. Flags on
-                // other sessions are left as they are.
+                // other sessions are cleared first.
+                foreach (var otherSession in asTable.Values)
+                {
+                    otherSession.activeSessionFlag = false;
+                }
                 sdNew = sdOld;
                 sdNew.activeSessionFlag = true;
 

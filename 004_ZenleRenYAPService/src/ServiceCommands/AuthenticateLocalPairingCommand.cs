@@ -176,7 +176,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 {
                     try
                     {
-                        var textAsBase64 = encodedVal;
+                        var textAsBase64 = encodedVal.Replace('-', '+').Replace('_', '/');
                         int mod4 = textAsBase64.Length % 4;
                         if (mod4 > 0)
                         {

@@ -46,7 +46,10 @@ namespace Security.Tests
         {
             using (var client = Synced())
             {
-                JObject phone = JArray.Parse(client.Api.GetNewPairedDevices("[]")).Cast<JObject>().Single(d => (string)d["deviceName"] == "Paired phone");
+                // Only a nearby phone that the backend lists as trusted, not CA enabled and Android is new.
+                Assert.Equal("[]", client.Api.GetNewPairedDevices("[]"));
+                string backend = "[{\"deviceName\":\"Paired phone\",\"isTrusted\":true,\"caEnabled\":false,\"devicePlatformTypeId\":0}]";
+                JObject phone = JArray.Parse(client.Api.GetNewPairedDevices(backend)).Cast<JObject>().Single(d => (string)d["deviceName"] == "Paired phone");
                 CAAuthResponse added = client.Api.AddCADevice(client.Id, service.Email, phone.ToString(), "tests", "en-US", "");
                 Assert.Equal(CAAuthStatusCode.CA_AUTH_OK, added.Status);
                 Assert.Equal(Tuple.Create(service.Email, (string)phone["proximityUDID"]), client.Next<Tuple<string, string>>());

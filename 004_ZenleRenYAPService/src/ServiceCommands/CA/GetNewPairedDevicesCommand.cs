@@ -83,9 +83,9 @@ namespace ZenleRen.YAP.Service.ServiceCommands.CA
             IEnumerable<IPeripheralDevice> nearbyDevices)
         {
             var backendDeviceNames = backendDevices.Select(backendDevice => backendDevice.deviceName).ToList();
-            // Keeps nearby devices whose names are not in the filtered backend list. For example,
-            // backend names {"A"} with nearby "A" and "B" yields only "B".
-            var nearMatches = nearbyDevices.Where(nearDevice => !backendDeviceNames.Contains(nearDevice.GetName())).ToList();
+            // Keeps nearby devices whose names are in the filtered backend list. For example,
+            // backend names {"A"} with nearby "A" and "B" yields only "A".
+            var nearMatches = nearbyDevices.Where(nearDevice => backendDeviceNames.Contains(nearDevice.GetName())).ToList();
             var matchedDevices = new List<DeviceInfo>();
             foreach (var matchedDevice in nearMatches)
             {

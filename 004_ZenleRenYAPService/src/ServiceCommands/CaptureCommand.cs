@@ -128,6 +128,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 catch (Exception ex)
                 {
                     _logger.Warn("Start already performed, this might be caused by a previous Start Capture from Remote Match: " + ex.Message);
+                    throw;
                 }
             }
             

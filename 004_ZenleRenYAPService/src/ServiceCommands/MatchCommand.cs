@@ -30,6 +30,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
         private const uint FACE_PROVIDER_FACE_NOT_FOUND_PASSIVE3_DETECTED = 0x164E;
         private int clientID;
         private LivenessType livenessType;
+        private bool resyncRetried;
 
         public MatchCommand(int clientID, ServiceCallbacks.ICallback callback, LivenessType livenessType) : base(callback, clientID)
         {
@@ -193,13 +194,21 @@ namespace ZenleRen.YAP.Service.ServiceCommands
 
                 }
                 // An unknown user id while user templates exist triggers a resync and one more
-                // full Match call; each retry that hits the same state recurses again.
-                if (pabEx.GetError() == (uint)CallbackExceptionCode.UNDEFINED_USER_ID && McBioDBService.GetDefaultDAO("").GetUserTemplates().Count > 0)
+                // full Match call; a retry that hits the same state reports the error instead.
+                if (!resyncRetried && pabEx.GetError() == (uint)CallbackExceptionCode.UNDEFINED_USER_ID && McBioDBService.GetDefaultDAO("").GetUserTemplates().Count > 0)
                 {
                     LocalOperationsManager.Instance.ReStartSync();
                     // The recursive call reports its own errors and stops its own preview, and
                     // callbackFeedback here stays null, so no second error is sent.
-                    matchResult = this.Match();
+                    resyncRetried = true;
+                    try
+                    {
+                        matchResult = this.Match();
+                    }
+                    finally
+                    {
+                        resyncRetried = false;
+                    }
                 }
                 else
                 {

@@ -455,7 +455,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 SyncResponse postResults = PostToCloud(this._oAuthTransId, out syncOperation, this._culture); 
 
                 success = syncOperation.NewOrUpdateDB(postResults, this._oAuthTransId);
-                success = syncOperation.NewOrUpdateSubscriptionDB(postResults, this._oAuthTransId);
+                syncOperation.NewOrUpdateSubscriptionDB(postResults, this._oAuthTransId);
             }
             catch (Exception ex)
             {

@@ -332,7 +332,7 @@ namespace ZenleRen.YAP.Service.Common
             {
                 info["activated_locale"] = culture.Name;
             }
-            info["'installation_id' "] = SettingsHelper.GetDistinctID();
+            info["installation_id"] = SettingsHelper.GetDistinctID();
             McBioCSPService.GetInstance().ReportTelemetry(Source[EventSource.DEVICE], (uint)EventId.ISALIVENOTIFICATION, (uint)1, info, Category.TK_SERVICE);
         }
 

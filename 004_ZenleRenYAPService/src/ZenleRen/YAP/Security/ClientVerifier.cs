@@ -193,8 +193,8 @@ namespace ZenleRen.YAP.Security
         }
 
         /// <summary>
-        /// Only the PID lookup is guarded; reading MainModule can still throw, for example when the
-        /// process exits first or is not accessible.
+        /// The PID lookup and the MainModule read are both guarded; a failure in either, for example
+        /// when the process exits first or is not accessible, is logged and returns false.
         /// </summary>
         private bool GetProcessPath(uint ClientPID, out string processPath)
         {
@@ -210,7 +210,15 @@ namespace ZenleRen.YAP.Security
                 return false;
             }
 
-            processPath = process.MainModule.FileName;
+            try
+            {
+                processPath = process.MainModule.FileName;
+            }
+            catch (Exception ex)
+            {
+                _logger.Error("Exception on MainModule:" + ex.Message);
+                return false;
+            }
 
             return true;
         }

@@ -31,8 +31,9 @@ namespace ZenleRen.YAP.Security
   
             public WinTrustFileInfo(String _filePath)
             {
-                // The path lives in COM task memory that only this object's finalizer frees. The
-                // copy made by StructureToPtr holds the same pointer.
+                // The path lives in COM task memory that this object's finalizer frees, unless that
+                // finalizer is suppressed and the holder of the StructureToPtr copy frees it instead.
+                // The copy made by StructureToPtr holds the same pointer.
                 pszFilePath = Marshal.StringToCoTaskMemAuto(_filePath);
             }
             ~WinTrustFileInfo()
@@ -77,9 +78,11 @@ namespace ZenleRen.YAP.Security
 
 
                 WinTrustFileInfo wtfiData = new WinTrustFileInfo(_fileName);
-                // FileInfoPtr owns a block the size of the managed mirror; the finalizer frees it.
+                // FileInfoPtr owns a block the size of the managed mirror and the path it points to;
+                // the finalizer frees both.
                 FileInfoPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(WinTrustFileInfo)));
                 Marshal.StructureToPtr(wtfiData, FileInfoPtr, false);
+                GC.SuppressFinalize(wtfiData);
             }
        
             /// <summary>
@@ -91,11 +94,17 @@ namespace ZenleRen.YAP.Security
                 WinTrustFileInfo wtfiData = new WinTrustFileInfo(_fileName);
                 FileInfoPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(WinTrustFileInfo)));
                 Marshal.StructureToPtr(wtfiData, FileInfoPtr, false);
+                GC.SuppressFinalize(wtfiData);
             }
             ~WinTrustData()
             {
                 if (FileInfoPtr != IntPtr.Zero)
                 {
+                    IntPtr pathPtr = Marshal.ReadIntPtr(FileInfoPtr, (int)Marshal.OffsetOf(typeof(WinTrustFileInfo), "pszFilePath"));
+                    if (pathPtr != IntPtr.Zero)
+                    {
+                        Marshal.FreeCoTaskMem(pathPtr);
+                    }
                     Marshal.FreeCoTaskMem(FileInfoPtr);
                     FileInfoPtr = IntPtr.Zero;
                 }

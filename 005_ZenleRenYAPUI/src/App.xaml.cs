@@ -34,10 +34,14 @@ namespace ZenleRen.YAP.UI
                     index++;
                     if (index < args.Length && args[index] != null)
                     {
-                        // A non-numeric value after "-l" makes Convert.ToInt32 throw
-                        // FormatException. That happens outside the try, which only catches
-                        // CultureNotFoundException.
-                        var language = Convert.ToInt32(args[index]);
+                        // A value after "-l" that is not a numeric culture ID is logged and
+                        // ignored.
+                        int language;
+                        if (!int.TryParse(args[index], out language))
+                        {
+                            logger.Error("OnStartup::Language Not Found " + args[index]);
+                            continue;
+                        }
                         try
                         {
                             var culture = new CultureInfo(language);

@@ -345,14 +345,15 @@ namespace ZenleRen.YAP.UI.Events
     {
       SUSPEND,
       RESUME,
-      CSTANDBY
+      CSTANDBY,
+      STATUSCHANGE
     };
     
     public PowerEvent.EventType pwrMode;
 
     /// <summary>
-    /// Only Suspend and Resume are mapped; any other PowerModes value leaves pwrMode at its
-    /// default, which is SUSPEND as the first enum member.
+    /// Suspend and Resume are mapped to their own values; any other PowerModes value is mapped
+    /// to STATUSCHANGE.
     /// </summary>
     public PowerEvent(Microsoft.Win32.PowerModes _pwrMode)
     {
@@ -363,6 +364,10 @@ namespace ZenleRen.YAP.UI.Events
       else if (Microsoft.Win32.PowerModes.Resume == _pwrMode)
       { 
         pwrMode = EventType.RESUME;
+      }
+      else
+      {
+        pwrMode = EventType.STATUSCHANGE;
       }
       Name = "Power Event: " + _pwrMode;
     }

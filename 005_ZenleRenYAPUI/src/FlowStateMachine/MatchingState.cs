@@ -100,9 +100,9 @@ namespace ZenleRen.YAP.UI.FlowStateMachine
             else if (yeb is MatchErrorYAPEvent)
             {
                 FlowManager.StopMatchingTimers();
-                // The equality check relies on retryCounter never skipping past the maximum. Once
+                // Any count at or past the maximum goes to password sign-in. Once
                 // the limit is hit, no spoofing check or error telemetry takes place.
-                if (retryCounter == Settings.Default.MaxMatchRetries)
+                if (retryCounter >= Settings.Default.MaxMatchRetries)
                 {
                     nextState = new PasswordNeededState(FlowManager, EnumPasswordNeededReason.SIGN_IN);
                 }
@@ -266,9 +266,9 @@ namespace ZenleRen.YAP.UI.FlowStateMachine
                 waitingFirstGoodFrame = false;
                 FlowManager.StartMatchingTimerGoodFrame();
 
-                // matchingModel is only set when the avatar is hidden, so this line depends on the
-                // avatar being off.
-                if (SettingsHelper.GetInstance().BlinkMatch == FaceLivenessType.Pose)
+                // matchingModel is only set when the avatar is hidden, so the pose indicator is
+                // only shown with the avatar off.
+                if (SettingsHelper.GetInstance().BlinkMatch == FaceLivenessType.Pose && !isAvatarShown)
                     matchingModel.IsPoseVisible = Visibility.Visible;
             }
             

@@ -18,6 +18,8 @@ namespace ZenleRen.YAP.UI.IPC
 
         NamedPipeServerStream _pipe;
 
+        private volatile bool _closing;
+
         internal const int BUFFER_SIZE = 2048; // 2 KB
 
         private static UILogger logger = new UILogger();
@@ -61,6 +63,7 @@ namespace ZenleRen.YAP.UI.IPC
 
             // A dummy client connection releases a WaitForConnection that is blocking the listen
             // loop; the pipe is closed only after that.
+            _closing = true;
             Task.Factory.StartNew(() => FinishPipe(), TaskCreationOptions.PreferFairness).ContinueWith(
                 (x) =>
                 {
@@ -95,6 +98,10 @@ namespace ZenleRen.YAP.UI.IPC
             logger.Debug("PipeServerChannel::Listen Before WaitForConnection");
             this._pipe.WaitForConnection();
             logger.Debug("PipeServerChannel::Listen After WaitForConnection");
+            if (_closing)
+            {
+                return;
+            }
 
             string message = this.ReadMessage();
             logger.Debug("PipeServerChannel::Listen Message received: " + message);

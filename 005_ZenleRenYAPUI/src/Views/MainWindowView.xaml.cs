@@ -412,15 +412,16 @@ namespace ZenleRen.YAP.UI.Views
                     powerrequestcontext.Flags = POWER_REQUEST_CONTEXT_SIMPLE_STRING;
                     powerrequestcontext.SimpleReasonString = "Continuous measurement";
                     _PowerRequestOnSuspend = PowerState.PowerCreateRequest(ref powerrequestcontext);
-                    PowerState.PowerSetRequest(_PowerRequest, PowerState.PowerRequestType.PowerRequestExecutionRequired);
-                    PowerState.PowerSetRequest(_PowerRequest, PowerState.PowerRequestType.PowerRequestSystemRequired);
+                    PowerState.PowerSetRequest(_PowerRequestOnSuspend, PowerState.PowerRequestType.PowerRequestExecutionRequired);
+                    PowerState.PowerSetRequest(_PowerRequestOnSuspend, PowerState.PowerRequestType.PowerRequestSystemRequired);
                 }
             }
             else
             {
-                PowerState.PowerClearRequest(_PowerRequest, PowerState.PowerRequestType.PowerRequestExecutionRequired);
-                PowerState.PowerClearRequest(_PowerRequest, PowerState.PowerRequestType.PowerRequestSystemRequired);
+                PowerState.PowerClearRequest(_PowerRequestOnSuspend, PowerState.PowerRequestType.PowerRequestExecutionRequired);
+                PowerState.PowerClearRequest(_PowerRequestOnSuspend, PowerState.PowerRequestType.PowerRequestSystemRequired);
                 PowerState.CloseHandle(_PowerRequestOnSuspend);
+                _PowerRequestOnSuspend = IntPtr.Zero;
             }
         }
 

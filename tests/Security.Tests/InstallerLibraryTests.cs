@@ -36,7 +36,7 @@ public class InstallerLibraryTests
         string json = text.Substring(text.IndexOf("json:") + 5).Split('\n')[0].Trim();
         Assert.StartsWith("{\"properties\":{\"context\":\"installer\"", json);
         Assert.EndsWith("\"reason\":\"test\"},\"event\": \"Uninstalled Client\"}", json);
-        string data = text.Substring(text.IndexOf("?data=") + 6).Split('\n')[0].Trim();
+        string data = Uri.UnescapeDataString(text.Substring(text.IndexOf("?data=") + 6).Split('\n')[0].Trim());
         Assert.Equal(json, Encoding.ASCII.GetString(Convert.FromBase64String(data)));
         Assert.Contains("Error MixPanel NotSignedCloudGet:", text);
         Assert.False(props.ContainsKey("installation_state"));

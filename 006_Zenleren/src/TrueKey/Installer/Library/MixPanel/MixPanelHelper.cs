@@ -262,7 +262,7 @@ namespace Zenleren.TrueKey.Installer.Library.MixPanel
                 // becomes "e30=".
                 byte[] array = System.Text.Encoding.ASCII.GetBytes(json);
                 string base64 = System.Convert.ToBase64String(array);
-                NotSignedCloudGet(mixPanel_url + base64);
+                NotSignedCloudGet(mixPanel_url + Uri.EscapeDataString(base64));
             }
             catch(Exception e)
             {
@@ -286,6 +286,7 @@ namespace Zenleren.TrueKey.Installer.Library.MixPanel
                 Response = (HttpWebResponse)HttpWReq.GetResponse();
                 Stream stream = Response.GetResponseStream();
                 StreamReader = new StreamReader(stream, System.Text.Encoding.UTF8);
+                result = true;
             }
             catch (Exception e)
             {

@@ -72,6 +72,7 @@ namespace Zenleren.TrueKey.Installer.Library.Support
                             else
                             {
                                 logger.Debug("readData - other 7 chars not found...");
+                                reader.BaseStream.Seek(-nextBytes.Length, SeekOrigin.Current);
                             }
                         }
 

@@ -84,6 +84,7 @@ namespace Zenleren.Yap.Uninstaller
             {
                 // Exceptions are only logged and are not rethrown.
                 logger.Error("Uninstaller::OnStartup. Error details: " + ex.Message);
+                Current.Shutdown(42);
             }
         }
 

@@ -20,7 +20,7 @@ namespace ZenleRen.YAP.Service.MixPanel
             {
                 string json = JsonConvert.SerializeObject(new { @event = data.EventID, properties = data.event_data });
                 logger.Debug("MixPanel PostTelemetry json:" + json);
-                string url = McBioDeviceIDHelpers.GetMixpanelUrl() + Convert.ToBase64String(Encoding.UTF8.GetBytes(json));
+                string url = McBioDeviceIDHelpers.GetMixpanelUrl() + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(json)));
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 using (request.GetResponse())
                 {

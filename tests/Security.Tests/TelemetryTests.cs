@@ -67,12 +67,16 @@ namespace Security.Tests
             Assert.NotEmpty((string)MixPanelEvent("DEVICEENROLLMENTFEEDBACK", p => (string)p["mark"] == mark)["device_processor_name"]);
         }
 
+        // A Sentry log sends no exception, which fails on the telemetry worker; the worker goes on.
         [Fact]
         public void MixPanelLogArrivesAtMixPanel()
         {
             string mark = Guid.NewGuid().ToString();
             using (var client = new ServiceClient(service.Port))
+            {
+                Assert.True(client.Api.ReportLog(client.Id, new LogData { Target = LogTarget.LOCAL_AND_SENTRY, Message = mark, MethodName = "tests" }));
                 Assert.True(client.Api.ReportLog(client.Id, new LogData { Target = LogTarget.LOCAL_AND_MIXPANEL, Message = mark, MethodName = "tests" }));
+            }
             Assert.Equal("tests", (string)MixPanelEvent("ERRORLOGSTOMIXPANEL", p => (string)p["message"] == mark)["api"]);
         }
 
@@ -80,7 +84,9 @@ namespace Security.Tests
         [Fact]
         public void AliveNotificationIsSentAtStartAndRescheduled()
         {
-            Assert.Equal("desktop_service", (string)MixPanelEvent("ISALIVENOTIFICATION", p => true)["context"]);
+            JObject alive = MixPanelEvent("ISALIVENOTIFICATION", p => true);
+            Assert.Equal("desktop_service", (string)alive["context"]);
+            Assert.NotNull(alive["installation_id"]);
             object next = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\TrueKey", YAPServiceSettings.Default.AliveNotifyNextTime, 0L);
             Assert.True((long)next > DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 23 * 3600);
         }

@@ -1,6 +1,6 @@
 // Stands in for the native FaceLogin client SDK, built as Zenleren.TrueKey.SDKLib.dll beside 003 (the
 // file the login window verifies): the shared resource, callback objects and error struct that 003's
-// decompiled files touch. FaceLogin reaches the service over Thrift (003's FaceLogin.2.cs), so no
+// decompiled files touch. FaceLogin reaches the service over Thrift (003's FaceLogin.ServiceClient.cs), so no
 // native object is ever allocated; the holders keep null. The Module1 helpers are in Module1.cs.
 using System;
 using System.Runtime.CompilerServices;

@@ -12,7 +12,7 @@ namespace BCAAdapter
             m_initialized = true;
         }
 
-        private void Unit()
+        private void Uninit()
         {
             m_engine = null;
         }

@@ -62,7 +62,7 @@ namespace BCAAdapter
 
         /// <summary>
         /// This attribute lets the catch below also intercept corrupted-state exceptions, such as
-        /// access violations raised by native code in Unit.
+        /// access violations raised by native code in Uninit.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         private void Cleanup()
@@ -71,14 +71,14 @@ namespace BCAAdapter
             {
                 try
                 {
-                    Unit();
+                    Uninit();
                 }
                 catch (Exception)
                 {
                     // Ignore any exception.
                 }
 
-                // Reset so a repeated Cleanup does not call Unit a second time.
+                // Reset so a repeated Cleanup does not call Uninit a second time.
                 m_initialized = false;
             }
             // Clearing instance_ under the same lock the getter uses means the next Instance

@@ -4,7 +4,7 @@ namespace BCAAdapter
 {
     public unsafe partial class ServiceManager
     {
-        private void bdu()
+        private void ReleaseServiceManager()
         {
             Module1.delete(m_service_manager);
             m_service_manager = null;

@@ -45,7 +45,7 @@ namespace BCAAdapter
         {
             if (disposing)
             {
-                bdu();
+                ReleaseServiceManager();
                 // free other managed objects that implement
                 // IDisposable only
             }

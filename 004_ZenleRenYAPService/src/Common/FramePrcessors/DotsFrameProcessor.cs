@@ -139,7 +139,10 @@ namespace ZenleRen.YAP.Service.Common.FramePrcessors
 
         protected virtual void SetColor(Color color)
         {
-            if (Brush != null) Brush.Dispose();
+            if (Brush != null)
+            {
+                Brush.Dispose();
+            }
             Brush = new SolidBrush(color);
         }
 

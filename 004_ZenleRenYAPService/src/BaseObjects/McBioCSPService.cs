@@ -646,10 +646,7 @@ namespace ZenleRen.YAP.Service.BaseObjects
                             }
                             catch (Exception operationException)
                             {
-                                string operationLogMessage = "CSPOperationScheduler Exception " + operationException.Message + " - on CSP operation: " + scheduledOperation.type + " - running on thread" + this._thread.ManagedThreadId;
-                                ReportLogHelper operationLogHelper = new ReportLogHelper();
-                                operationLogHelper.LogData(string.Empty, operationLogMessage, "CSPOperationScheduler - Exception", operationException.StackTrace, LogDataSeverity.LOG_SEVERITY_ERROR, LogTarget.LOCAL);
-                                logger.Error(operationLogMessage);
+                                LogOperationException(operationException, scheduledOperation);
                             }
                         }
                     }
@@ -667,11 +664,16 @@ namespace ZenleRen.YAP.Service.BaseObjects
                 }
                 catch (Exception exception)
                 {
-                    string logMessage = "CSPOperationScheduler Exception " + exception.Message + " - on CSP operation: " + scheduledOperation.type + " - running on thread" + this._thread.ManagedThreadId;
-                    ReportLogHelper reportLogHelper = new ReportLogHelper();
-                    reportLogHelper.LogData(string.Empty, logMessage, "CSPOperationScheduler - Exception", exception.StackTrace, LogDataSeverity.LOG_SEVERITY_ERROR, LogTarget.LOCAL);
-                    logger.Error(logMessage);
+                    LogOperationException(exception, scheduledOperation);
                 }
+            }
+
+            private void LogOperationException(Exception exception, CSPOperation operation)
+            {
+                string logMessage = "CSPOperationScheduler Exception " + exception.Message + " - on CSP operation: " + operation.type + " - running on thread" + this._thread.ManagedThreadId;
+                ReportLogHelper reportLogHelper = new ReportLogHelper();
+                reportLogHelper.LogData(string.Empty, logMessage, "CSPOperationScheduler - Exception", exception.StackTrace, LogDataSeverity.LOG_SEVERITY_ERROR, LogTarget.LOCAL);
+                logger.Error(logMessage);
             }
 
             /// <summary>

@@ -8,18 +8,9 @@
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 agent=${WINHOST_DIR:-/var/lib/winhost}/ZenleRen/Agent
-hklm=${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine
 mid=$(cat /etc/machine-id 2>/dev/null || uname -n | md5sum)
 
-# key <key dir under HKLM> name=value... : REG_SZ values, written in Mono's values.xml form
-key() {
-    local d="$hklm/$1" kv; shift
-    mkdir -p "$d"
-    { echo "<values>"
-      for kv in "$@"; do printf '<value name="%s"\ntype="string">%s</value>\n' "${kv%%=*}" "${kv#*=}"; done
-      echo "</values>"; } > "$d/values.xml.tmp"
-    mv "$d/values.xml.tmp" "$d/values.xml"
-}
+. "$here/registry.sh"
 
 install -D -m 755 "$here/mcinst/mcinst.exe" "$agent/mcinst.exe"
 key software/zenleren/agent "InstallPath=$agent/mcinst.exe"

@@ -11,22 +11,12 @@ here=$(cd "$(dirname "$0")" && pwd)
 install=${1:-$here/../005_ZenleRenYAPUI/bin/Debug}
 [ -d "$install" ] && install=$(cd "$install" && pwd)
 winhost=${WINHOST_DIR:-/var/lib/winhost}
-hklm=${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine
 user=$(id -un)
 domain=$(uname -n | cut -d. -f1 | tr a-z A-Z)
 mid=$(cat /etc/machine-id 2>/dev/null || uname -n | md5sum)
 sid="S-1-5-21-$((16#${mid:0:8}))-$((16#${mid:8:8}))-$((16#${mid:16:8}))-$((1000 + $(id -u)))"
 
-esc() { local s=${1//&/&amp;}; s=${s//</&lt;}; s=${s//>/&gt;}; s=${s//\"/&quot;}; printf '%s' "$s"; }
-# key <key dir under HKLM> name=value... : REG_SZ values, written in Mono's values.xml form
-key() {
-    local d="$hklm/$1" kv; shift
-    mkdir -p "$d"
-    { echo "<values>"
-      for kv in "$@"; do printf '<value name="%s"\ntype="string">%s</value>\n' "$(esc "${kv%%=*}")" "$(esc "${kv#*=}")"; done
-      echo "</values>"; } > "$d/values.xml.tmp"
-    mv "$d/values.xml.tmp" "$d/values.xml"
-}
+. "$here/registry.sh"
 
 key software/truekey/installinfo "InstallDir=$install"
 # ProgramData is listed by the code as "<ProgramData>\Microsoft\User Account Pictures".

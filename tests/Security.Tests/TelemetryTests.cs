@@ -62,9 +62,12 @@ namespace Security.Tests
         public void MetricArrivesAtMixPanelWithTheProcessor()
         {
             string mark = Guid.NewGuid().ToString();
+            // The metric is checked and queued after the call returns, so the client stays registered until it arrives.
             using (var client = new ServiceClient(service.Port))
+            {
                 Assert.True(client.Api.ReportMetric(client.Id, "device", 1009, 2, "{\"mark\":\"" + mark + "\"}", "tests"));
-            Assert.NotEmpty((string)MixPanelEvent("DEVICEENROLLMENTFEEDBACK", p => (string)p["mark"] == mark)["device_processor_name"]);
+                Assert.NotEmpty((string)MixPanelEvent("DEVICEENROLLMENTFEEDBACK", p => (string)p["mark"] == mark)["device_processor_name"]);
+            }
         }
 
         // A Sentry log sends no exception, which fails on the telemetry worker; the worker goes on.

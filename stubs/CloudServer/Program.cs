@@ -99,7 +99,7 @@ namespace CloudServer
                         string path = url.AbsolutePath;
                         int status;
                         byte[] answer = Encoding.UTF8.GetBytes(Routes.Answer(request[0], path, url.Query, headers, Encoding.UTF8.GetString(body), out status));
-                        Console.WriteLine(request[0] + " " + (headers.TryGetValue("Host", out var h) ? h : host) + path + " -> " + status);
+                        Console.WriteLine(request[0] + " " + (stream is SslStream ? "https://" : "http://") + (headers.TryGetValue("Host", out var h) ? h : host) + path + " -> " + status);
                         Write(stream, "HTTP/1.1 " + status + " " + (status == 200 ? "OK" : status == 404 ? "Not Found" : "Bad Request") +
                             "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: " + answer.Length + "\r\n\r\n");
                         stream.Write(answer, 0, answer.Length);

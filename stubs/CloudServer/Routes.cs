@@ -17,7 +17,7 @@
 // Pairing and 002's biometric server (Routes.Factors.cs):
 //   POST /s/LocalPairing/v1/VerifyRAT  200 for a RAT whose header and payload are Base64 JSON with a
 //                        nonce (and targets, if any, enrolled); else 400.
-//   POST /Rest/rest/Users/SAMPLE/Authdata, /Rest/rest/Attempt/SAMPLE  002's plain-HTTP biometric
+//   POST /Rest/rest/Users/SAMPLE/Authdata, /Rest/rest/Attempt/SAMPLE  002's HTTPS biometric
 //                        server: a template record computed from the image; a match against an image.
 using System;
 using System.Collections.Generic;

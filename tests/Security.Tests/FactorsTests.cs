@@ -99,6 +99,7 @@ namespace Security.Tests
             string face = Convert.ToBase64String(Enumerable.Range(0, 4096).Select(i => (byte)(i / 16)).ToArray());
             string other = Convert.ToBase64String(Enumerable.Range(0, 4096).Select(i => (byte)(255 - i / 16)).ToArray());
             string template = ZenleRenCloudAPI.CloudEnroll(face);
+            Assert.True(service.CloudSaw("POST https://biometric-server.example/Rest/rest/Users/SAMPLE/Authdata -> 200"));
             double score = 0;
             Assert.True(ZenleRenCloudAPI.CloudMatch(template, face, ref score));
             Assert.Equal(1.0, score);

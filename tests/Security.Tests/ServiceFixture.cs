@@ -29,7 +29,7 @@ namespace Security.Tests
         readonly Process cloud;
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "service-tests-" + Guid.NewGuid().ToString("N"));
         public readonly string CloudUsers, Email = Environment.UserName + "@example.org";
-        /// What the cloud stand-in prints: one line per request, "METHOD host/path -> status".
+        /// What the cloud stand-in prints: one line per request, "METHOD scheme://host/path -> status".
         public readonly BlockingCollection<string> CloudLog = new BlockingCollection<string>();
         public int Port { get; private set; }
         /// The service instance, as the host holds it.

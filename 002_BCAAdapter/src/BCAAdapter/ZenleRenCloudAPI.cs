@@ -281,7 +281,7 @@ namespace BCAAdapter
             return matched;
 		}
 
-		private const string SERVER_URL = "http://biometric-server.example";
+		private const string SERVER_URL = "https://biometric-server.example";
 		private const string CLOUD_ENROLL_URL = "/Rest/rest/Users/SAMPLE/Authdata";
 		private const string CLOUD_MATCH_URL = "/Rest/rest/Attempt/SAMPLE";
 

@@ -57,6 +57,27 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void RemoteMatchWithNoCameraSendsTheCameraError()
+        {
+            using (var client = new ServiceClient(service.Port))
+            {
+                try
+                {
+                    Environment.SetEnvironmentVariable("BCA_CAMERAS", "none");
+                    Assert.True(client.Api.AsyncRemoteMatch(client.Id, Context("n", service.Email), LivenessType.NONE));
+                    CallbackFeedback error = client.Next<Tuple<string, RemoteMatchFeedback>>(20000, t => t.Item1 == "remote").Item2.Feedback;
+                    Assert.Equal(ErrorSource.BCA, error.Source);
+                    Assert.Equal(0x1702, error.Code); // camera argument: no video device
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("BCA_CAMERAS", "synthetic-camera-0");
+                    client.Api.AsyncRemoteEnrollment(client.Id, Operation.STOP_OPERATION);
+                }
+            }
+        }
+
+        [Fact]
         public void RemoteMatchWithNoContextQueuedPostsNothing()
         {
             using (var client = new ServiceClient(service.Port))

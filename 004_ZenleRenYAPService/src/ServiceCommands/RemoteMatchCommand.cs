@@ -163,6 +163,7 @@ namespace ZenleRen.YAP.Service.ServiceCommands
                 catch (Exception e)
                 {
                     _logger.Warn("Start already performed, this might be caused by a previous Start Capture from Remote Enroll: " + e.Message);
+                    throw;
                 }
 
             }

@@ -849,9 +849,8 @@ namespace ZenleRen.YAP.Service.Common
             catch (Exception ex)
             {
                 BCAAdapter.PabeWrapperException PabeException = ex as BCAAdapter.PabeWrapperException;
-                // A failure that is not an engine exception makes PabeException null, and this
-                // call then throws.
-                if (PabeException.IsThisARestartRequiredException())
+                // A failure that is not an engine exception is rethrown as it is.
+                if (PabeException == null || PabeException.IsThisARestartRequiredException())
                 {
                     logger.Debug("McBioBCAService::IsFaceProviderAlive - Exception requires BCA Restart. Exception details: " + ex.ToString());
                     throw;

@@ -184,7 +184,7 @@ namespace Zenleren.TrueKey.Installer.Library.Support
                             if (!sParamsURLDecoded.Contains("affiliate_id"))
                             {
                                 // An empty saved AffId appends "affiliate_id=", which the parser
-                                // drops, so no affiliate_id ends up in the result.
+                                // drops, so the default affiliate_id ends up in the result.
                                 sParamsURLDecoded += "&affiliate_id=" + paramAffIdValue;
                             }
 
@@ -199,7 +199,16 @@ namespace Zenleren.TrueKey.Installer.Library.Support
                     }
 
                     logger.Debug("Read - sParamsURLDecoded:" + sParamsURLDecoded);
-                    tempCollec = ParseQueryString(sParamsURLDecoded);
+                    NameValueCollection parsedCollec = ParseQueryString(sParamsURLDecoded);
+                    // The defaults above stay for the keys that the params lack.
+                    foreach (string key in tempCollec.AllKeys)
+                    {
+                        if (parsedCollec.Get(key) == null)
+                        {
+                            parsedCollec.Add(key, tempCollec.Get(key));
+                        }
+                    }
+                    tempCollec = parsedCollec;
                     // HnC keeps the params before URL decoding: either the embedded block or the
                     // registry value from the 1265 branch.
                     tempCollec.Add("HnC", sParamsTrimmed);

@@ -95,7 +95,7 @@ namespace ZenleRen.YAP.Service.CSP
         {
             return new InstrumentationEventData()
             {
-                ApplicationID = Guid.NewGuid().ToString(),
+                ApplicationID = YAPServiceSettings.Default.ApplicationID,
                 EventType = "Instru",
                 event_data = data
             };
@@ -105,7 +105,7 @@ namespace ZenleRen.YAP.Service.CSP
         {
             return new TelemetryEventData()
             {
-                ApplicationID = Guid.NewGuid().ToString(),
+                ApplicationID = YAPServiceSettings.Default.ApplicationID,
                 EventType = "genappevent",
                 TelemetryData = data
             };

@@ -59,6 +59,7 @@ namespace Security.Tests
         [Fact]
         public void RemoteMatchWithNoCameraSendsTheCameraError()
         {
+            string cameras = Environment.GetEnvironmentVariable("BCA_CAMERAS");
             using (var client = new ServiceClient(service.Port))
             {
                 try
@@ -67,11 +68,11 @@ namespace Security.Tests
                     Assert.True(client.Api.AsyncRemoteMatch(client.Id, Context("n", service.Email), LivenessType.NONE));
                     CallbackFeedback error = client.Next<Tuple<string, RemoteMatchFeedback>>(20000, t => t.Item1 == "remote").Item2.Feedback;
                     Assert.Equal(ErrorSource.BCA, error.Source);
-                    Assert.Equal(0x1702, error.Code); // camera argument: no video device
+                    Assert.Equal((int)BCAAdapter.PabeWrapperError.PABE_WRAPPER_ERROR_CAMERA_ARGUMENT, error.Code);
                 }
                 finally
                 {
-                    Environment.SetEnvironmentVariable("BCA_CAMERAS", "synthetic-camera-0");
+                    Environment.SetEnvironmentVariable("BCA_CAMERAS", cameras);
                     client.Api.AsyncRemoteEnrollment(client.Id, Operation.STOP_OPERATION);
                 }
             }
